@@ -1,5 +1,4 @@
 using UnityEngine;
-using Muneris;
 
 public class AndroidButtonManager : MonoBehaviour {
 	//check back button events in the android platform

@@ -62,6 +62,9 @@ public class GameInterface3D : TPObject {
 	public void SetWho(int who, int head) {
 		Player.ChangeWho(who, head);
 	}
+	public void SetWho(int who) {
+		Player.SetWho(who);
+	}
 	#endregion
 	#region message actions
 	public void ShowBuild(int who, int index) {

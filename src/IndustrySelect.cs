@@ -29,12 +29,12 @@ public class IndustrySelect : TPObject
 
 	private IEnumerator Thread_Color_Black(TPCode t)
 	{
-		yield return t.ColorLerp(CurtainColor, new Color(0f, 0f, 0f, 0f), Color.black);
+		yield return t.ColorLerp(CurtainColor, new Color(0f, 0f, 0f, 0f), Color.black, 0.5f * CashCrazy.GetTimeScale());
 	}
 
 	private IEnumerator Thread_Color_Transparent(TPCode t)
 	{
-		yield return t.ColorLerp(CurtainColor, Color.black, new Color(0f, 0f, 0f, 0f));
+		yield return t.ColorLerp(CurtainColor, Color.black, new Color(0f, 0f, 0f, 0f), 0.5f * CashCrazy.GetTimeScale());
 	}
 
 	private IEnumerator Thread_Select(TPCode t)
@@ -73,9 +73,9 @@ public class IndustrySelect : TPObject
 				CashCrazy.GameInterface.ClearMessage();
 				// Disabling and re-enabling the menu across one frame resets it before the next
 				// player's items are shown.
-				Menu.Enable(en: false);
+				Menu.Enable(false);
 				yield return null;
-				Menu.Enable();
+				Menu.Enable(true);
 				Menu.ChangeItemWho(CurrentPlayer + 1);
 				yield return NewThread(Thread_Color_Transparent);
 				bNoDarkCover = true;
@@ -100,7 +100,7 @@ public class IndustrySelect : TPObject
 		TPScreenBase.GUISkin(optionSkin);
 		CashCrazy.GameInterface.SetWho(CurrentPlayer);
 		Menu.ChangeItemWho(CurrentPlayer);
-		Menu.Enable();
+		Menu.Enable(true);
 		CurtainColor[0] = Color.clear;
 		bNoDarkCover = true;
 		TPBase.MusicObject.Play(0);

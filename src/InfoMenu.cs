@@ -129,7 +129,7 @@ public class InfoMenu : TPObject {
 			((Map_AFRO)CashCrazy.Map).InfoMenu = null;
 		}
 		
-		SoundObject.PlayOne(8);
+		TPBase.SoundObject.PlayOne(8);
 		
 		if(emitter != null) {
 			Object.Destroy(emitter);
@@ -154,7 +154,7 @@ public class InfoMenu : TPObject {
 	/// the screen.
 	/// </summary>
 	public void ShowTotalAsset() {
-		SoundObject.PlayOne(8);
+		TPBase.SoundObject.PlayOne(8);
 		
 		nowWho = CashCrazy.Map.whoNow;
 		int player = 0;

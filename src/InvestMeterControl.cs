@@ -73,7 +73,7 @@ public class InvestMeterControl : TPObject {
 		NewThread(Thread_NeedleUpdate);
 		
 		while(bMoving) {
-			SoundObject.Play(8);
+			TPBase.SoundObject.Play(8);
 			// The sweep time is 0.24 s plus 0.32 s divided by the rate. A rate of 2 gives 0.40 s,
 			// and higher rates sweep faster. A rate of 0 is not guarded.
 			yield return t.FloatLerp(needleX, 

@@ -1031,7 +1031,7 @@ public class Map_AFRO : MapControl
 	
 	private ScoreBuildControl.TYPE GetEffectMaterialType( int num )
 	{
-		return ( num >= 0 ) ? ScoreBuildControl.TYPE.DEDUCT : ScoreBuildControl.TYPE.CHANGE;
+		return ( num >= 0 ) ? ScoreBuildControl.TYPE.DEDUCT : ScoreBuildControl.TYPE.EFFECTUP;
 	}
 
 	private void ChangeBuildEffect()

@@ -1,4 +1,3 @@
-using Muneris;
 using UnityEngine;
 
 class Takeover_Delegate : TakeoverListener

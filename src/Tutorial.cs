@@ -29,6 +29,17 @@ public class TUTORIAL_ITEM
 }
 
 /// <summary>
+/// Tutorial steps that callers show by name.
+/// </summary>
+public static class TutorialList
+{
+	/// <summary>
+	/// The total assets screen, the last step of the mode 0 table.
+	/// </summary>
+	public const int InfomenuTotalAsset = 37;
+}
+
+/// <summary>
 /// Tutorial steps for both modes, chained by nextIdx into sequences.
 /// </summary>
 public class Tutorial

@@ -102,6 +102,17 @@ public enum TPSpriteMode
 	GUI_TEXTURE = 16
 }
 
+/// <summary>
+/// Clip numbers of TPBase.SoundObject that callers name.
+/// </summary>
+public enum ClickedSound
+{
+	Button2 = 2,
+	Button4 = 4,
+	ElectionEffect1 = 19,
+	ElectionEffect2 = 22,
+}
+
 public enum PLAYER_SELECT
 {
 	NONE = 0,

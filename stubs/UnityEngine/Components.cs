@@ -40,7 +40,7 @@ namespace UnityEngine
 		public bool enabled = true, castShadows, receiveShadows;
 		public Material material = new Material();
 		public Material[] materials = new Material[0];
-		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 	}
 
 	public class MeshRenderer : Renderer { }

@@ -50,10 +50,11 @@ namespace UnityEngine
 			return MissingScene == null;
 		}
 
-		/// <summary>One frame: Start, Update, coroutines, LateUpdate, OnGUI, then destroys and the level load. False once a scene could not be built.</summary>
+		/// <summary>One frame: Start, Update, coroutines, LateUpdate, OnGUI, then destroys and the level load. False once a scene
+		/// could not be built or the game quit (OnApplicationQuit is sent at the end of the frame that asked for it).</summary>
 		public static bool Frame()
 		{
-			if (MissingScene != null) return false;
+			if (MissingScene != null || Application.QuitRequested) return false;
 			Time.Advance();
 			if (inputQueue.Count > 0) inputQueue.Dequeue()();
 			foreach (MonoBehaviour b in Live())
@@ -69,11 +70,12 @@ namespace UnityEngine
 			Input.EndFrame();
 			foreach (Object o in destroyQueue.ToArray()) if (!o.destroyed) o.OnDestroyNow();
 			destroyQueue.Clear();
+			if (Application.QuitRequested) { Call("OnApplicationQuit"); return false; }
 			if (pendingLevel != null) { string l = pendingLevel; pendingLevel = null; Load(l, true); }
 			return MissingScene == null;
 		}
 
-		/// <summary>Runs frames for the given seconds of real time; false once a scene could not be built.</summary>
+		/// <summary>Runs frames for the given seconds of real time; false once a frame was.</summary>
 		public static bool Run(float seconds)
 		{
 			for (float t = 0f; t < seconds; t += FixedStep) if (!Frame()) return false;
@@ -106,6 +108,7 @@ namespace UnityEngine
 			if (!builders.TryGetValue(name, out build)) { MissingScene = name; return; }
 			foreach (GameObject g in objects.ToArray()) if (!g.keep && !g.destroyed) g.OnDestroyNow();
 			Application.loadedLevelName = name;
+			Debug.Log("[engine] scene " + name + " loaded");
 			var kept = new List<GameObject>(objects);
 			building = true;
 			try { build(); } finally { building = false; }

@@ -119,6 +119,7 @@ public static class Scenes
 		for (int who = 0; who < 3; who++)
 		{
 			GameObject g = WithChildren("player" + who, "character_00/target_body", "character_01/target_body", "character_02/target_body");
+			g.AddComponent<Animation>();
 			AwardPlayerControl player = g.AddComponent<AwardPlayerControl>();
 			player.Who = who;
 			player.rankPos = new[] { new Vector3(0f, 3f, 0f), new Vector3(-3f, 2f, 0f), new Vector3(3f, 1f, 0f) };

@@ -43,6 +43,7 @@ public class AwardPlayerControl : TPObject
 	
 	public void SetHead( int newIndex )
 	{
+		Head = newIndex ;
 	}
 	
 	public void SetWho( int w )
@@ -72,10 +73,12 @@ public class AwardPlayerControl : TPObject
 	
 	public void AnimIdle()
 	{
+		animation.CrossFade( CashCrazy.PLAYER.ANIM_IDLE ) ;
 	}
 	
 	public void AnimJump()
 	{
+		animation.CrossFade( CashCrazy.PLAYER.ANIM_JUMP ) ;
 	}
 	
 	IEnumerator Thread_Move( TPCode t )

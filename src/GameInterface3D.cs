@@ -83,6 +83,7 @@ public class GameInterface3D : TPObject {
 		}
 	}
 	public void ConfirmChangeHead(int newHead) {
+		Player.ConfirmChangeHead(newHead);
 	}
 	public void CancelMessage() {
 		// Ignored while a fade is already running, and when there is no text to fade.
@@ -259,7 +260,7 @@ public class GameInterface3DPlayer : TPObject {
 	}
 	#endregion
 	public void SetCamera(Camera c) {viewCamera=c;}
-	public void SetHead		(int	  newIndex) {}
+	public void SetHead		(int	  newIndex) {Head=newIndex%Heads.Length; NewThread(Thread_SetHead);}
 	/// <summary>
 	/// Wraps the index into the three heads, so 4 selects head 1.
 	/// </summary>
@@ -290,8 +291,10 @@ public class GameInterface3DPlayer : TPObject {
 	#endregion
 	#region Animation
 	public void AnimIdle () {
+		animation.CrossFade(CashCrazy.PLAYER.ANIM_IDLE);
 	}
 	public void AnimJump () {
+		animation.CrossFade(CashCrazy.PLAYER.ANIM_JUMP);
 	}
 	#endregion
 }

@@ -164,9 +164,9 @@ public class BuildMenu3D : TPObject {
 	#endregion
 	#region Angles
 	float GetAngle(float ang) {
-		// Wraps into 0..360; for example -30 becomes 330 and 400 becomes 40.
+		// Wraps into 0 up to 360, which becomes 0; for example -30 becomes 330 and 400 becomes 40.
 		if (ang<0) ang=ang%360+360;
-		if (ang>360) ang%=360;
+		if (ang>=360) ang%=360;
 		return ang;
 	}
 	float GetDeltaAngle(float ang) {

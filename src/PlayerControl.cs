@@ -117,11 +117,12 @@ public class PlayerControl : TPObject {
 
 	public void SetWho (int w)
 	{
-
+		Who = w % 3;
 	}
 	
 	public void AnimIdle ()
 	{
+		animation.CrossFade (CashCrazy.PLAYER.ANIM_IDLE);
 	}
 
 	public void AnimStop ()
@@ -132,6 +133,7 @@ public class PlayerControl : TPObject {
 
 	public void AnimJump ()
 	{
+		animation.CrossFade (CashCrazy.PLAYER.ANIM_JUMP);
 	}
 
 	/// <summary>

@@ -81,6 +81,7 @@ namespace UnityEngine
 		{
 			return playing = new AnimationState { name = clip };
 		}
+		public void CrossFade(string clip) { playing = new AnimationState { name = clip }; }
 		public void Stop() { playing = null; }
 	}
 

@@ -99,6 +99,21 @@ namespace UnityEngine
 		/// <summary>Queues typed text for the focused text field; '\b' deletes a character.</summary>
 		public static void Type(string text) { inputQueue.Enqueue(() => GUI.typed = text); }
 
+		/// <summary>Queues a drag: Mouse0 goes down at one GUI point, moves to the other over the given frames, then goes up.</summary>
+		public static void Drag(Vector2 from, Vector2 to, int frames)
+		{
+			inputQueue.Enqueue(() => Input.Press(KeyCode.Mouse0, new Vector3(from.x, Screen.height - from.y, 0f)));
+			for (int i = 1; i <= frames; i++)
+			{
+				Vector2 p = from + (to - from) * ((float)i / frames);
+				inputQueue.Enqueue(() => Input.mousePosition = new Vector3(p.x, Screen.height - p.y, 0f));
+			}
+			inputQueue.Enqueue(() => Input.Release(KeyCode.Mouse0));
+		}
+
+		/// <summary>An exception in a script is logged, and the frame goes on, as in the engine.</summary>
+		internal static void LogException(Exception e) { Debug.LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace); }
+
 		/// <summary>True while queued input waits to be played.</summary>
 		public static bool InputPending { get { return inputQueue.Count > 0; } }
 

@@ -72,7 +72,8 @@ namespace UnityEngine
 			if (this is MonoBehaviour mb) mb.StopAllCoroutines();
 		}
 
-		/// <summary>Calls a message method (Awake, Start, Update...) by name, private ones too, as the engine does.</summary>
+		/// <summary>Calls a message method (Awake, Start, Update...) by name, private ones too, as the engine does; an exception
+		/// in it is logged and the game goes on.</summary>
 		internal object Send(string message, params object[] args)
 		{
 			MethodInfo m = Engine.FindMessage(GetType(), message, args.Length);
@@ -83,7 +84,7 @@ namespace UnityEngine
 			}
 			catch (TargetInvocationException e)
 			{
-				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+				Engine.LogException(e.InnerException);
 				return null;
 			}
 		}
@@ -323,7 +324,8 @@ namespace UnityEngine
 		public bool isDone { get { return Engine.pendingLevel == null; } }
 	}
 
-	/// <summary>A running coroutine: stepped once a frame after Update, waiting on null, WaitForSeconds or another Coroutine.</summary>
+	/// <summary>A running coroutine: stepped once a frame after Update, waiting on null, WaitForSeconds or another Coroutine.
+	/// An exception ends it and is logged, as the engine does.</summary>
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal IEnumerator routine;
@@ -346,7 +348,10 @@ namespace UnityEngine
 		{
 			lastFrame = Time.frameCount;
 			waitOn = null;
-			if (!routine.MoveNext()) { Stop(); return; }
+			bool more;
+			try { more = routine.MoveNext(); }
+			catch (Exception e) { Engine.LogException(e); more = false; }
+			if (!more) { Stop(); return; }
 			object y = routine.Current;
 			if (y is WaitForSeconds w) resumeTime = Time.time + w.seconds;
 			else if (y is Coroutine c) waitOn = c;

@@ -121,7 +121,7 @@ namespace UnityEngine
 		{
 			Action build;
 			if (!builders.TryGetValue(name, out build)) { MissingScene = name; return; }
-			foreach (GameObject g in objects.ToArray()) if (!g.keep && !g.destroyed) g.OnDestroyNow();
+			foreach (GameObject g in objects.ToArray()) if (!g.transform.root.gameObject.keep && !g.destroyed) g.OnDestroyNow();
 			Application.loadedLevelName = name;
 			Debug.Log("[engine] scene " + name + " loaded");
 			var kept = new List<GameObject>(objects);

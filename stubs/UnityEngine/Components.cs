@@ -17,8 +17,6 @@ namespace UnityEngine
 		public Color color = Color.white;
 		public Vector2 mainTextureOffset;
 		public Texture mainTexture;
-		public Material() { }
-		public Material(Material source) { color = source.color; mainTextureOffset = source.mainTextureOffset; mainTexture = source.mainTexture; }
 		public void SetTexture(string propertyName, Texture texture) { if (propertyName == "_MainTex") mainTexture = texture; }
 	}
 
@@ -126,7 +124,7 @@ namespace UnityEngine
 	/// <summary>A plain perspective camera: projects world points to the viewport and the screen and back.</summary>
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60f, nearClipPlane = 0.3f;
+		public float fieldOfView = 60f;
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
 
 		public static Camera main

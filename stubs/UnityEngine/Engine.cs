@@ -114,9 +114,6 @@ namespace UnityEngine
 		/// <summary>An exception in a script is logged, and the frame goes on, as in the engine.</summary>
 		internal static void LogException(Exception e) { Debug.LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace); }
 
-		/// <summary>True while queued input waits to be played.</summary>
-		public static bool InputPending { get { return inputQueue.Count > 0; } }
-
 		internal static void Load(string name, bool notifyKept)
 		{
 			Action build;

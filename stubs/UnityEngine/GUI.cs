@@ -9,12 +9,11 @@ namespace UnityEngine
 	public class GUIStyleState
 	{
 		public Texture2D background;
-		public Color textColor = Color.black;
 	}
 
 	public class RectOffset
 	{
-		public int left, right, top, bottom;
+		public int left, right;
 	}
 
 	public class GUIStyle
@@ -29,8 +28,8 @@ namespace UnityEngine
 		public GUIStyle(GUIStyle other)
 		{
 			name = other.name; font = other.font; fixedWidth = other.fixedWidth; fixedHeight = other.fixedHeight;
-			normal = new GUIStyleState { background = other.normal.background, textColor = other.normal.textColor };
-			padding = new RectOffset { left = other.padding.left, right = other.padding.right, top = other.padding.top, bottom = other.padding.bottom };
+			normal = new GUIStyleState { background = other.normal.background };
+			padding = new RectOffset { left = other.padding.left, right = other.padding.right };
 		}
 
 		/// <summary>A style by name from the current skin, as the engine looks it up.</summary>

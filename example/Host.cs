@@ -37,6 +37,13 @@ public static class Host
 		Settle();
 	}
 
+	/// <summary>Types the text into the text field tapped last; "\\b" is a backspace.</summary>
+	public static void Type(string text)
+	{
+		Engine.Type(text.Replace("\\b", "\b"));
+		Settle();
+	}
+
 	/// <summary>Lets five seconds of game time pass.</summary>
 	public static void Wait()
 	{
@@ -47,5 +54,12 @@ public static class Host
 	{
 		Console.WriteLine("== screen of scene " + Application.loadedLevelName);
 		foreach (GUIControl c in GUI.Drawn) Console.WriteLine(c);
+		foreach (GameObject g in Engine.Objects)
+		{
+			if (!g.active || g.renderer == null || !g.renderer.enabled) continue;
+			string path = g.name;
+			for (Transform t = g.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
+			Console.WriteLine("{0,-35} at {1}", path, g.transform.position);
+		}
 	}
 }

@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// Plays the engine's part: builds the first scene (title, or the one the first argument names), runs the
 /// frame loop and does each further argument once the screen has settled: a control's style name or text
-/// taps it ("name#2" the second one), "back" presses the back key, "wait" lets a few seconds pass.
+/// taps it ("name#2" the second one), "type:TEXT" types into the field tapped last, "back" presses the back key, "wait" lets a few seconds pass.
 /// </summary>
 public static class Program
 {
@@ -21,6 +21,7 @@ public static class Program
 			Console.WriteLine("> " + args[i]);
 			if (args[i] == "back") Host.Back();
 			else if (args[i] == "wait") Host.Wait();
+			else if (args[i].StartsWith("type:")) Host.Type(args[i].Substring(5));
 			else if (!Host.Tap(args[i]))
 			{
 				Host.PrintScreen();

@@ -69,11 +69,11 @@ public static class Scenes
 				if (child == null)
 				{
 					child = new GameObject(part).transform;
-					child.gameObject.AddComponent<MeshRenderer>();
 					child.parent = parent;
 				}
 				parent = child;
 			}
+			parent.gameObject.AddComponent<MeshRenderer>();
 		}
 		return g;
 	}

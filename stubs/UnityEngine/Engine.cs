@@ -22,6 +22,9 @@ namespace UnityEngine
 		static readonly Queue<Action> inputQueue = new Queue<Action>();
 		static readonly Dictionary<string, MethodInfo> messages = new Dictionary<string, MethodInfo>();
 
+		/// <summary>The objects of the loaded scene and those kept across loads, in the order they were made.</summary>
+		public static IEnumerable<GameObject> Objects { get { return objects; } }
+
 		/// <summary>The scene the game asked for that no builder was registered for; the run cannot go on.</summary>
 		public static string MissingScene { get; private set; }
 		/// <summary>The last scene name the game passed to LoadLevel or LoadLevelAsync.</summary>

@@ -1,5 +1,5 @@
 // Stand-in for the Unity 3.x engine (UnityEngine): immediate-mode GUI. Nothing is drawn; each OnGUI pass is
-// recorded (control, rect, text, style) so a host can print the screen, and a Button answers true when a tap the
+// recorded (control, rect, text, style, GUI.color) so a host can print the screen, and a Button answers true when a tap the
 // host queued falls inside its rect. While a window covers the tap, only the window's controls can take it.
 using System.Collections;
 using System.Collections.Generic;
@@ -69,8 +69,9 @@ namespace UnityEngine
 	{
 		public string Kind, Style, Text;
 		public Rect Rect;
+		public Color Color;
 		public bool InWindow;
-		public override string ToString() { return string.Format("{0,-14} {1,-20} \"{2}\" {3}", Kind, Style, Text, Rect); }
+		public override string ToString() { return string.Format("{0,-14} {1,-20} \"{2}\" {3}{4}", Kind, Style, Text, Rect, Color != Color.white ? " " + Color : ""); }
 	}
 
 	public static class GUIUtility
@@ -122,7 +123,7 @@ namespace UnityEngine
 		static Rect Record(string kind, Rect r, string text, GUIStyle style)
 		{
 			var abs = new Rect(r.x + offset.x, r.y + offset.y, r.width, r.height);
-			drawing.Add(new GUIControl { Kind = kind, Rect = abs, Text = text ?? "", Style = style != null ? style.name : "", InWindow = windowDepth > 0 });
+			drawing.Add(new GUIControl { Kind = kind, Rect = abs, Text = text ?? "", Style = style != null ? style.name : "", Color = color, InWindow = windowDepth > 0 });
 			return abs;
 		}
 

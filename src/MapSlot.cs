@@ -120,7 +120,7 @@ public class MapSlot
 	
 	public void LandFallCausedByLoss(int lossNum,bool bStay)
 	{
-		SubLandRise(-lossNum,bStay);
+		SubLandRise(lossNum,bStay);
 	}
 	public int GetDepartmentUpgradeScore()
 	{
@@ -538,6 +538,10 @@ public class MapSlot
 		if(type == 14 || type == 15)
 		{
 			return 1;
+		}
+		if(toType == 0)
+		{
+			return CashCrazy.BUILD_RESTRAIN._GRASSLAND_ARRAY[type];
 		}
 		if((CashCrazy.BUILD_RESTRAIN._ARRAY[type] & CashCrazy.BUILD_RESTRAIN._AND_ARRAY[toType]) != 0)
 		{

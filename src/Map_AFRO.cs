@@ -422,6 +422,8 @@ public class Map_AFRO : MapControl
 		yield return t.Idle( 1.0f * CashCrazy.GetTimeScale() );
 		if ( AskInvest( slot ) )
 			textScoreBuild[whoNow].ShowUpStay( slot.GetSlotScoreLandRise() , ScoreBuildControl.TYPE.PLAYER , slot , GetPlayerViewportPoint );
+		else
+			bWaitInvest = false;
 	}
     
     private IEnumerator Thread_GameRound(TPCode t)

@@ -110,6 +110,20 @@ namespace Game.Tests
 			Assert.Equal(210 - 2330, getScore);
 		}
 
+		[Fact]
+		public void ALossLowersTheLandRiseByTheValuePlusTheLoss()
+		{
+			// a plot worth 5000, 1000 of it land rise, restored as a saved game restores it
+			CashCrazy.ScoreVault.SlotBuild[13] = 14;
+			CashCrazy.ScoreVault.SlotScore[13] = 4000;
+			CashCrazy.ScoreVault.SlotLandRise[13] = 1000;
+			var slot = new MapSlot();
+			slot.RestoreAll(13, null);
+			// a net income of -4000, as the board hands it on: a step of 9000 at its smallest share of 1/16
+			slot.LandFallCausedByLoss(-4000, false);
+			Assert.True(1000 - LandRise(slot) >= (int)((int)(9000 * 0.0625f) * (0.1f + 1000 / 90000f)));
+		}
+
 		static MapSlot Between(int type, int prevType, int nextType)
 		{
 			MapSlot slot = Plot(type, 5), prev = Plot(prevType), next = Plot(nextType);
@@ -133,6 +147,9 @@ namespace Game.Tests
 			Assert.Equal(2, Between(2, 14, 1).GetSlotSideEffect());
 			Assert.Equal(-3, Between(2, 0, 3).GetSlotSideEffect());
 			Assert.Equal(-2, Between(2, 2, 2).GetSlotAssumeSideEffect(3));
+			// the grassland preview is what the plot gets once it is grassland
+			Assert.Equal(-9, Between(1, 4, 5).GetSlotAssumeSideEffect(0));
+			Assert.Equal(-9, Between(0, 4, 5).GetSlotSideEffect());
 		}
 
 		[Fact]

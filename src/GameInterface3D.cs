@@ -93,8 +93,10 @@ public class GameInterface3D : TPObject {
 	}
 	public void ClearMessage() {
 		strMsg=null;
-		// Ending the threads stops a pending fade from blanking a later message.
+		// Ending the threads stops a pending fade from blanking a later message; a fade ended
+		// this way no longer blocks CancelMessage.
 		EndThreadAll();
+		bFadeOut=false;
 	}
 	public void ShowMessage(string msg, bool bKeepShow) {
 		// Colour is reset to opaque white because a previous fade may have left it clear.
@@ -103,6 +105,7 @@ public class GameInterface3D : TPObject {
 		// Stops any earlier fade before starting a new one, so an old timer cannot cut this
 		// message short.
 		EndThreadAll();
+		bFadeOut=false;
 		if (!bKeepShow)
 			NewThread(Thread_Color);
 	}

@@ -39,7 +39,8 @@ public class GameLogo : MonoBehaviour {
 		// Rotation grows by a fixed step per GUI call, so spin speed depends on how often OnGUI
 		// runs.
 		rotate+=0.1f;
-		timeElpased+=Time.deltaTime;
+		// OnGUI runs for several events a frame; the frame time counts once, at the repaint.
+		if (Event.current.type==EventType.Repaint) timeElpased+=Time.deltaTime;
 	}
 	#endregion
 }

@@ -70,7 +70,7 @@ public class InfoMenu : TPObject {
 	#region Fuctions
 	/// <summary>
 	/// A null info leaves the panel empty, but OnGUI still draws the next button for a human
-	/// player.
+	/// player, and the total-assets view then marks no top player.
 	/// </summary>
 	public void ShowInfo(OneTurnInfo _info) {
 		info = _info;
@@ -86,8 +86,8 @@ public class InfoMenu : TPObject {
 		Vector3 max = viewCamera.WorldToScreenPoint(
 			new Vector3(background.bounds.max.x, background.bounds.max.y, background.bounds.max.z)
 			);
-		// Integer division follows: with a 960-pixel view and a 320-pixel-wide background the x
-		// scale becomes 3, but a background wider than the view truncates to 0.
+		// The pixel size is whole pixels, but the view size is a float, so the scale is not
+		// truncated: a 960-pixel view and a 320-pixel-wide background give 3, a wider one 0.5.
 		int width = (int)(max.x - min.x);
 		int height = (int)(max.y - min.y);
 		
@@ -181,13 +181,13 @@ public class InfoMenu : TPObject {
 				));
 			Players[t].MoveTo(v);
 			
-			if(info.topTotalAssetWho == player) {
+			if(info != null && info.topTotalAssetWho == player) {
 				TopEmit(v);
 			}
 		}
 		
 		// The current player's figure belongs to the game interface, not to Players.
-		if(info.topTotalAssetWho == nowWho) {
+		if(info != null && info.topTotalAssetWho == nowWho) {
 			TopEmit(CashCrazy.GameInterface.Player.GetRealPos());
 		}
 		

@@ -323,7 +323,8 @@ public class MapControl : TPObject
 	}
 	public bool CheckTouchClick()
 	{
-		// Fires only on the release frame. A release that ends a blocked hold still returns false.
+		// Fires only on the release frame. A release that ends a blocked hold still returns false,
+		// and the block lasts while a button is held.
 		if(Input.GetKeyUp(KeyCode.Mouse0) || Input.GetKeyUp(KeyCode.Mouse1))
 		{
 			if(bNeedNewTouch)
@@ -333,7 +334,10 @@ public class MapControl : TPObject
 			TouchPos = Input.mousePosition;
 			return true;
 		}
-		bNeedNewTouch = false;
+		if(!TPUnity.CheckMouseKey(KeyCode.Mouse0) && !TPUnity.CheckMouseKey(KeyCode.Mouse1))
+		{
+			bNeedNewTouch = false;
+		}
 		return false;	
 	}
 	public virtual void ScoreModifyArriveBar(int who)

@@ -194,9 +194,9 @@ public class MapSlot
 			sideEffect /= 2;
 			if(sideEffect != 0)
 			{
-				// Since sideEffect is negative here, subtracting the negative term raises newNeed,
-				// and the floor is only a guard.
-				newNeed -= ((int) (sideEffect * CashCrazy.BUILD_SCORE._ARRAY[type])) + ((int) (allScore * sideEffect * 0.25f));	
+				// Since sideEffect is negative here, adding the term lowers newNeed, down to the
+				// floor below.
+				newNeed += ((int) (sideEffect * CashCrazy.BUILD_SCORE._ARRAY[type])) + ((int) (allScore * sideEffect * 0.25f));	
 				if(newNeed < CashCrazy.BUILD_SCORE._ARRAY[type])
 				{
 					newNeed = CashCrazy.BUILD_SCORE._ARRAY[type];

@@ -1695,10 +1695,14 @@ public class Map_AFRO : MapControl
     }
 	
 	
+	/// <summary>
+	/// Called once a frame: the time adds up across calls, so the banner closes after five seconds
+	/// of game time.
+	/// </summary>
+	static float disappearTime;
 	public static void CloseBannerAd()
 	{
 		Debug.Log ("Close Banner");
-		float disappearTime = 0.0f;
 		if (disappearTime < 5.0f) 
 		{
 			disappearTime += Time.deltaTime;

@@ -660,10 +660,17 @@ public class Map_BALD : MapControl
 		Dice.GUIChanged ();
 	}
 
+	/// <summary>
+	/// Called once a frame: the time adds up across calls, so the banner closes after five seconds
+	/// of game time.
+	/// </summary>
+	static float disappearTime;
 	public static void CloseBannerAd()
 	{
-		for (float i = 0.0f; i < 5.0f; i += Time.deltaTime)
+		if (disappearTime < 5.0f)
 		{
+			disappearTime += Time.deltaTime;
+			return;
 		}
 		
 		Muneris.CloseAds ();

@@ -41,15 +41,15 @@ public class PlayerSelectMenu : MonoBehaviour {
 				mainCamera.pixelWidth * 0.08f, 
 				mainCamera.pixelHeight * 0.72f,
 				10));
-		// Player 1's figure is placed lowest (5%) and player 2's in the middle (40%), matching the
-		// text fields for players 1 and 2.
+		// The second player's figure is placed in the middle (40%) and the third's lowest (5%),
+		// matching their text fields.
 		playerss[1].transform.position = mainCamera.ScreenToWorldPoint(new Vector3(
 				mainCamera.pixelWidth * 0.08f, 
-				mainCamera.pixelHeight * 0.05f,
+				mainCamera.pixelHeight * 0.4f,
 				10));
 		playerss[2].transform.position = mainCamera.ScreenToWorldPoint(new Vector3(
 				mainCamera.pixelWidth * 0.08f, 
-				mainCamera.pixelHeight * 0.4f,
+				mainCamera.pixelHeight * 0.05f,
 				10));
 
 		// calc this object scale
@@ -62,7 +62,7 @@ public class PlayerSelectMenu : MonoBehaviour {
 		int width = (int)(max.x - min.x);
 		int height = (int)(max.y - min.y);
 
-		// Integer division follows; see the same scaling in InfoMenu.ShowInfo.
+		// A float scale from whole pixels; see the same scaling in InfoMenu.ShowInfo.
 		background.transform.localScale = new Vector3(
 			mainCamera.pixelWidth / width, 
 			1, 
@@ -73,10 +73,10 @@ public class PlayerSelectMenu : MonoBehaviour {
 	
 	void OnGUI () {
 
-		// Closes the banner about 10 s after it loads. The timer advances by frame time, and OnGUI
-		// can run several times per frame.
+		// Closes the banner about 10 s after it loads. The timer advances by frame time once a
+		// frame, at the repaint, though OnGUI can run several times per frame.
 		if(CashCrazy.Bannerloaded) {
-			timeElasped += Time.deltaTime;
+			if(Event.current.type == EventType.Repaint) timeElasped += Time.deltaTime;
 			if(timeElasped > 10F)
 			{
 				Debug.Log ("Close BANNER");

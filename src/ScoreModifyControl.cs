@@ -417,9 +417,15 @@ public class ScoreModifyControl : TextureNumber {
 			return;
 		}
 
-		if (Waiter == null)
+		// The original joins its Waiter as a clone does in ReuseReset: as a follower only while
+		// that Waiter still accepts scores. A clone has joined it there already.
+		if ((Waiter == null) || (!bCloned && !Waiter.bCanWait))
 		{
 			Waiter = this;
+		}
+		else if (!bCloned && Waiter != this)
+		{
+			Waiter.Ref();
 		}
 		
 		toWho = who;
@@ -449,9 +455,15 @@ public class ScoreModifyControl : TextureNumber {
 			return;
 		}
 
-		if (Waiter == null)
+		// The original joins its Waiter as a clone does in ReuseReset: as a follower only while
+		// that Waiter still accepts scores. A clone has joined it there already.
+		if ((Waiter == null) || (!bCloned && !Waiter.bCanWait))
 		{
 			Waiter = this;
+		}
+		else if (!bCloned && Waiter != this)
+		{
+			Waiter.Ref();
 		}
 
 		if (Waiter == this)
@@ -479,9 +491,15 @@ public class ScoreModifyControl : TextureNumber {
 			return;
 		}
 
-		if (Waiter == null)
+		// The original joins its Waiter as a clone does in ReuseReset: as a follower only while
+		// that Waiter still accepts scores. A clone has joined it there already.
+		if ((Waiter == null) || (!bCloned && !Waiter.bCanWait))
 		{
 			Waiter = this;
+		}
+		else if (!bCloned && Waiter != this)
+		{
+			Waiter.Ref();
 		}
 
 		if (Waiter == this)

@@ -69,10 +69,10 @@ public class StartTitle : TPObject
 
 	void	OnGUI() {
 
-		// The banner is closed after more than 10 seconds of accumulated GUI time; OnGUI can run
-		// several times per frame, so the count grows faster than real time.
+		// The banner is closed after more than 10 seconds; OnGUI can run several times per frame,
+		// so the frame time counts once, at the repaint.
 		if ( CashCrazy.Bannerloaded ) {
-			timeElasped += Time.deltaTime;
+			if ( Event.current.type == EventType.Repaint ) timeElasped += Time.deltaTime;
 
 			if (timeElasped > 10f) {
 				Debug.Log("Close BANNER");

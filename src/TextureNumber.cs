@@ -132,7 +132,7 @@ public class TextureNumber : TPObject {
 			float rt = PixelInset.height / et.height;
 			float pw = et.width * rt;
 			
-			return new Rect((oldScale.x * pw - pw) * rt / 2, 0, pw, PixelInset.height);
+			return new Rect((oldScale.x * pw - pw) / 2, 0, pw, PixelInset.height);
 		}
 		
 		return new Rect((oldScale.x * et.width - et.width) / 2, 0, et.width, et.height);

@@ -74,6 +74,15 @@ namespace UnityEngine
 		public override string ToString() { return string.Format("{0,-14} {1,-20} \"{2}\" {3}{4}", Kind, Style, Text, Rect, Color != Color.white ? " " + Color : ""); }
 	}
 
+	public enum EventType { Repaint = 7 }
+
+	/// <summary>The GUI event being handled: the one pass a frame here both takes the taps and repaints.</summary>
+	public class Event
+	{
+		public static readonly Event current = new Event();
+		public EventType type { get { return EventType.Repaint; } }
+	}
+
 	public static class GUIUtility
 	{
 		public static void RotateAroundPivot(float angle, Vector2 pivot) { }

@@ -159,8 +159,11 @@ namespace Game.Tests
 			Assert.Equal(566, Between(2, 2, 2).GetAcquireScore_AFRO());
 			// two positive neighbours add the base twice and a quarter of 8 twice
 			Assert.Equal(566 + 1100 + 4, Between(2, 14, 1).GetAcquireScore_AFRO());
-			// two restraining neighbours halve to -1, and subtracting the negative term raises the price
-			Assert.Equal(566 + 550 + 2, Between(2, 3, 3).GetAcquireScore_AFRO());
+			// two restraining neighbours halve to -1 and take the base and a quarter of 8 off, down to the base
+			Assert.Equal(550, Between(2, 3, 3).GetAcquireScore_AFRO());
+			MapSlot rich = Plot(2, 13);
+			rich.SetSideSlots(Plot(3), Plot(3));
+			Assert.Equal(550 + 377 * 2 - 550 - 377 / 4, rich.GetAcquireScore_AFRO());
 			// a total of -1 halves to 0 and changes nothing
 			Assert.Equal(566, Between(2, 3, 2).GetAcquireScore_AFRO());
 		}

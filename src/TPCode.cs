@@ -38,6 +38,11 @@ public class TPCode {
     /// </summary>
     private bool                        _bExec;
 
+    /// <summary>
+    /// The frame in which GetTimePass last took the tick.
+    /// </summary>
+    private int                         iTimePassFrame = -1;
+
 
 
 //////////////////////////////////////////////////////////////////////////////////////////
@@ -468,10 +473,14 @@ public class TPCode {
 
     /// <summary>
     /// Returns the time of the latest step. After a finished segment it returns the carried sum,
-    /// since the overflow is not yet replaced.
+    /// since the overflow is not yet replaced; each frame's tick is added once, however often it
+    /// is asked.
     /// </summary>
     public float GetTimePass() {
-        RefreshTimeTick();
+        if( iTimePassFrame != Time.frameCount ) {
+            iTimePassFrame = Time.frameCount;
+            RefreshTimeTick();
+        }
         return fTime;
     }
 
@@ -1222,12 +1231,13 @@ public class TPCode {
                     Accessor.CurVar.Pos += Vector3.Lerp(Vector3.zero,graVec,t1 );
 
                 }
-
-                Accessor.CurVar.Pos += Accessor.OldVar.Pos;
-
-                Accessor._UpdateVariablePos();
-                Accessor._UpdatePosition();
             }
+
+            // The linear step along vec is committed with or without a gravity offset.
+            Accessor.CurVar.Pos += Accessor.OldVar.Pos;
+
+            Accessor._UpdateVariablePos();
+            Accessor._UpdatePosition();
             yield return null;
         }
         
@@ -1931,10 +1941,10 @@ public class TPCode {
 
             _UpdateTime( time );
 
-            // With no target, time still runs and the loop ends when the duration is used up.
+            // With no target, time still runs, one step a frame, and the loop ends when the
+            // duration is used up.
             if( tgtNPC == null ) {	
                 if( bTimeRemain ) break;
-                yield return null;
             }else {
 
                 if( bTimeRemain ) {
@@ -2014,7 +2024,6 @@ public class TPCode {
 
             if( tgtNPC == null ) {	
                 if( bTimeRemain ) break;
-                yield return null;
             }else {
 
                 if( bTimeRemain ) {
@@ -2092,7 +2101,6 @@ public class TPCode {
 
             if( tgtNPC == null ) {	
                 if( bTimeRemain ) break;
-                yield return null;
             }else {
 
                 if( bTimeRemain ) {

@@ -105,8 +105,8 @@ public class TPLaser : TPObjectSuper
 	/// </summary>
 	public void UpdateMaterialAndUV()
 	{
-		// UV order matches the vertex order: corners 2,3,0,1 map to left-down, left-up, right-down
-		// and right-up.
+		// UV order matches the vertex order that LateUpdate builds: vertices 0 and 1, at the start
+		// of the beam, take the left U, and vertices 2 and 3, at its end, the right U.
 		Vector2[] uv = new Vector2[4] {
 			LeftDownUV,
 			new Vector2( LeftDownUV.x, RightUpUV.y ),

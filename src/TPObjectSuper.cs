@@ -184,8 +184,25 @@ public class TPObjectSuper : MonoBehaviour
 	public Coroutine NewThread(TPThread newIEnum)
 	{
 		// Each call builds a fresh TPCode, so the coroutine shares no per-thread state with
-		// earlier threads.
-		return StartCoroutine( newIEnum(new TPCode(this, Accessor)) );
+		// earlier threads. The code is kept under the thread's name for EndThread.
+		TPCode code = new TPCode(this, Accessor);
+		threadCodes[newIEnum.Method.Name] = code;
+		return StartCoroutine( inThread(newIEnum(code), code) );
+	}
+
+	/// <summary>
+	/// The TPCode of the latest thread NewThread started under each name.
+	/// </summary>
+	Dictionary<string, TPCode> threadCodes = new Dictionary<string, TPCode>();
+
+	/// <summary>
+	/// Runs a thread step by step until it ends or its TPCode is stopped.
+	/// </summary>
+	IEnumerator inThread(IEnumerator thread, TPCode code)
+	{
+		while( code.bExecute && thread.MoveNext() ){
+			yield return thread.Current;
+		}
 	}
 
 	/// <summary>
@@ -218,9 +235,13 @@ public class TPObjectSuper : MonoBehaviour
 	/// </summary>
 	public void EndThread(string threadName)
 	{
-		// Stopping by name only affects coroutines that Unity started by string name. Coroutines
-		// started from an IEnumerator, as NewThread does, are not stopped by this call.
+		// Stopping by name only affects coroutines that Unity started by string name. A thread
+		// started by NewThread is stopped through its TPCode: its waits end, and it runs no further.
 		StopCoroutine(threadName);
+		TPCode code;
+		if( threadCodes.TryGetValue(threadName, out code) ){
+			code.bExecute = false;
+		}
 	}
 
 	/// <summary>
@@ -235,7 +256,7 @@ public class TPObjectSuper : MonoBehaviour
 	/// </summary>
 	public TPObjectSuper New(GameObject Prefab, string objName)
 	{
-		GameObject newObj = (GameObject)Instantiate(Prefab);
+		GameObject newObj = TPUnity.InstantiatePrefab(Prefab);
 		if( newObj == null ){
 			return null;
 		}
@@ -256,7 +277,7 @@ public class TPObjectSuper : MonoBehaviour
 	/// </summary>
 	public TPObjectSuper New(GameObject Prefab, Type Componenet)
 	{
-		GameObject newObj = (GameObject)Instantiate(Prefab);
+		GameObject newObj = TPUnity.InstantiatePrefab(Prefab);
 		if( newObj == null ){
 			return null;
 		}
@@ -555,7 +576,7 @@ public class TPObjectSuper : MonoBehaviour
 			return;
 		}
 		Accessor.bDead = true;
-		foreach( Transform child in transform ){
+		foreach( Transform child in TPUnity.Children(transform) ){
 			Component[] childTPObj = child.GetComponents(typeof(TPObjectSuper));
 			foreach( TPObjectSuper obj in childTPObj ){
 				// Children marked bRefLife die with this object. All other children are detached,
@@ -607,17 +628,16 @@ public class TPObjectSuper : MonoBehaviour
 			return;
 		}
 		Accessor.bDead = true;
-		foreach( Transform child in transform ){
+		foreach( Transform child in TPUnity.Children(transform) ){
 			Component[] java = child.GetComponents( typeof(UnityEngine.Object) );
 			// Each child is detached before its components are checked, so a child that is skipped
 			// survives the Destroy below.
 			child.parent = null;
 			foreach( Component obj in java ){
 				if( obj.GetType() == exceptType ){
-					// Finding a component of exceptType returns from the whole method. Later
-					// children are left attached, and this object is never marked destructed or
-					// destroyed.
-					return;
+					// A child holding exceptType is spared; the later children and this object
+					// are still handled.
+					break;
 				}
 				if( obj is TPObject ){
 					((TPObject)obj).DieAll( exceptType );

@@ -9,7 +9,8 @@ public class TPTouchControl : MonoBehaviour
 
 	public const int TOUCH_COUNT = 16;
 	/// <summary>
-	/// Slots indexed by fingerId, each holding a boxed Touch or null, rebuilt every frame.
+	/// Slots indexed by fingerId modulo TOUCH_COUNT, each holding a boxed Touch or null, rebuilt
+	/// every frame.
 	/// </summary>
 	private object[] TouchesFingerId = new object[TOUCH_COUNT];
 	bool _bPause = false;
@@ -85,7 +86,8 @@ public class TPTouchControl : MonoBehaviour
 			Touch[] events = Input.touches;
 			for ( index = 0; index < count; index++ )
 			{
-				TouchesFingerId[ events[ index ].fingerId ] = events[ index ];
+				// Some devices count finger ids on past TOUCH_COUNT, so the id wraps round the slots.
+				TouchesFingerId[ events[ index ].fingerId % TOUCH_COUNT ] = events[ index ];
 			}
 		}
 		else
@@ -114,7 +116,7 @@ public class TPTouchControl : MonoBehaviour
 
 	public object GetTouchByFingerId( int index )
 	{
-		return ( TouchesFingerId[ index ] );
+		return ( TouchesFingerId[ index % TOUCH_COUNT ] );
 	}
 
 	/// <summary>

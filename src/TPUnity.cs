@@ -38,6 +38,19 @@ public static class TPUnity
     }
 
     /// <summary>
+    /// The children as they are now, so a loop may detach them: the engine walks a transform's
+    /// children by index, and a child detached on the way would make it skip the next one.
+    /// </summary>
+    public static Transform[] Children(Transform parent)
+    {
+        Transform[] children = new Transform[parent.childCount];
+        int i = 0;
+        foreach (Transform child in parent)
+            children[i++] = child;
+        return children;
+    }
+
+    /// <summary>
     /// Destroys children first, then the object; Destroy is deferred to the end of the frame, so
     /// the objects still exist until then.
     /// </summary>
@@ -58,7 +71,7 @@ public static class TPUnity
     /// </summary>
     public static void DieAll(GameObject go, Type exceptType)
     {
-        foreach (Transform t in go.transform)
+        foreach (Transform t in Children(go.transform))
         {
             t.parent = null;
             DieAll(t.gameObject, exceptType);
@@ -404,13 +417,13 @@ public static class TPUnity
         return newObj;
     }
     /// <summary>
-    /// If the resource is missing, g is null and reaching into its transform throws; the spawn
-    /// point is overwritten by the parent's position.
+    /// If the resource is missing, the result is null; the spawn point is overwritten by the
+    /// parent's position.
     /// </summary>
     public static GameObject InstantiatePrefab(GameObject parent, string strPrefab, Vector3 newVec, string newName)
     {
         GameObject g = InstantiatePrefab(strPrefab, newVec, newName);
-        if (parent != null)
+        if (parent != null && g != null)
         {
             g.transform.parent = parent.transform;
             g.transform.position = parent.transform.position;
@@ -428,7 +441,7 @@ public static class TPUnity
     public static GameObject InstantiatePrefab(GameObject parent, string strPrefab, string newName)
     {
         GameObject g = InstantiatePrefab(strPrefab, newName);
-        if (parent != null)
+        if (parent != null && g != null)
         {
             g.transform.parent = parent.transform;
             g.transform.position = parent.transform.position;
@@ -451,10 +464,12 @@ public static class TPUnity
         return newObj;
     }
     /// <summary>
-    /// Unlike the other overloads, a null prefab is not checked here.
+    /// As in the other overloads, a null prefab gives null.
     /// </summary>
     public static GameObject InstantiatePrefab(GameObject Prefab)
     {
+        if (Prefab == null)
+            return null;
         return (GameObject)GameObject.Instantiate(Prefab);
     }
     public static TPObjectSuper InstantiatePrefab(GameObject Prefab, Type Component)

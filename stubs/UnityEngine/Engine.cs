@@ -141,7 +141,7 @@ namespace UnityEngine
 		internal static void AwakeAll(GameObject g)
 		{
 			foreach (Component c in g.components.ToArray()) Awake(c);
-			foreach (Transform child in g.transform) AwakeAll(child.gameObject);
+			foreach (Transform child in g.transform.children.ToArray()) AwakeAll(child.gameObject);
 		}
 
 		static bool Live(MonoBehaviour b) { return !b.destroyed && b.enabled && b.gameObject.active && b.awoken; }

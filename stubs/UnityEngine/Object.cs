@@ -129,7 +129,7 @@ namespace UnityEngine
 		public void SetActiveRecursively(bool state)
 		{
 			active = state;
-			foreach (Transform child in transform) child.gameObject.SetActiveRecursively(state);
+			foreach (Transform child in transform.children.ToArray()) child.gameObject.SetActiveRecursively(state);
 		}
 
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
@@ -223,7 +223,8 @@ namespace UnityEngine
 		public Quaternion localRotation = Quaternion.identity;
 		public Vector3 localScale = Vector3.one;
 
-		public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
+		/// <summary>Walks the children by index, as the engine does: a child detached on the way makes it skip the next one.</summary>
+		public IEnumerator GetEnumerator() { for (int i = 0; i < children.Count; i++) yield return children[i]; }
 		public int childCount { get { return children.Count; } }
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 

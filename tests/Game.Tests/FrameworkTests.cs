@@ -42,6 +42,74 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AGravityMoveWithNoGravityCoversTheWholeVector()
+		{
+			TPObject obj = NewObject();
+			obj.NewThread(t => Run(t));
+			IEnumerator Run(TPCode t)
+			{
+				yield return t.MoveGravity(new Vector3(0f, 5f, 0f), Vector3.zero, 0.5f);
+			}
+			Engine.Run(1f);
+			Assert.Equal(new Vector3(0f, 5f, 0f), obj.transform.position);
+		}
+
+		[Fact]
+		public void EndThreadStopsAThreadThatNewThreadStarted()
+		{
+			BuildMenu3DBoard board = new GameObject("board").AddComponent<BuildMenu3DBoard>();
+			board.ReturnToAngle(90f);
+			Engine.Run(0.1f);
+			board.CancelRotate();
+			board.NowToAngle(0f);
+			Engine.Run(1f);
+			Assert.Equal(Vector3.forward, board.transform.forward);
+		}
+
+		static TPObject Child(TPObject parent, string name)
+		{
+			TPObject child = NewObject();
+			child.name = name;
+			child.transform.parent = parent.transform;
+			return child;
+		}
+
+		[Fact]
+		public void DyingHandlesEveryChild()
+		{
+			// children that do not share its life are detached and survive
+			TPObject parent = NewObject();
+			TPObject[] children = { Child(parent, "a"), Child(parent, "b"), Child(parent, "c") };
+			parent.Die();
+			Engine.Frame();
+			Assert.True(parent == null);
+			foreach (TPObject child in children) Assert.False(child == null, child.name);
+
+			// DieAll spares a child holding the excepted type, and still ends the others and itself
+			parent = NewObject();
+			TPObject first = Child(parent, "a");
+			var spared = new GameObject("b");
+			spared.AddComponent<Animation>();
+			spared.transform.parent = parent.transform;
+			children = new[] { first, (TPObject)spared.AddComponent(typeof(TPObject)), Child(parent, "c"), Child(parent, "d") };
+			parent.DieAll(typeof(Animation));
+			Engine.Frame();
+			Assert.True(parent == null);
+			Assert.False(children[1] == null);
+			Assert.True(children[0] == null && children[2] == null && children[3] == null);
+
+			// the same for plain objects
+			var root = new GameObject("root");
+			GameObject[] plain = { new GameObject("a"), new GameObject("b"), new GameObject("c") };
+			foreach (GameObject g in plain) g.transform.parent = root.transform;
+			plain[1].AddComponent<Animation>();
+			TPUnity.DieAll(root, typeof(Animation));
+			Engine.Frame();
+			Assert.True(root == null && plain[0] == null && plain[2] == null);
+			Assert.False(plain[1] == null);
+		}
+
+		[Fact]
 		public void PausedTimeHoldsAThread()
 		{
 			TPObject obj = NewObject();

@@ -1383,9 +1383,10 @@ public class TPCode {
                 }
 
                 Accessor.CurVar.Pos += graFix;
-                Accessor._UpdatePosition();
             }
 
+            // The straight line is shown with or without a gravity offset.
+            Accessor._UpdatePosition();
             yield return null;
         }
 

@@ -42,7 +42,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AGravityMoveWithNoGravityCoversTheWholeVector()
+		public void AGravityMoveWithNoGravityMovesAlongTheWholeWay()
 		{
 			TPObject obj = NewObject();
 			obj.NewThread(t => Run(t));
@@ -52,6 +52,15 @@ namespace Game.Tests
 			}
 			Engine.Run(1f);
 			Assert.Equal(new Vector3(0f, 5f, 0f), obj.transform.position);
+
+			// a move to a point is shown on the way too
+			obj.NewThread(t => To(t));
+			IEnumerator To(TPCode t)
+			{
+				yield return t.MoveToGravity(new Vector3(4f, 5f, 0f), Vector3.zero, 1f);
+			}
+			Engine.Run(0.5f);
+			Assert.InRange(obj.transform.position.x, 0.1f, 3.9f);
 		}
 
 		[Fact]

@@ -332,6 +332,22 @@ public class ScoreModifyControl : TextureNumber {
 		}
 	}
 
+	/// <summary>
+	/// The original joins its Waiter as a clone does in ReuseReset: as a follower only while that
+	/// Waiter still accepts scores. A clone has joined it there already.
+	/// </summary>
+	private void JoinWaiter()
+	{
+		if ((Waiter == null) || (!bCloned && !Waiter.bCanWait))
+		{
+			Waiter = this;
+		}
+		else if (!bCloned && Waiter != this)
+		{
+			Waiter.Ref();
+		}
+	}
+
 	protected void UpdateScore(int addScore)
 	{
 		score += addScore;
@@ -417,16 +433,7 @@ public class ScoreModifyControl : TextureNumber {
 			return;
 		}
 
-		// The original joins its Waiter as a clone does in ReuseReset: as a follower only while
-		// that Waiter still accepts scores. A clone has joined it there already.
-		if ((Waiter == null) || (!bCloned && !Waiter.bCanWait))
-		{
-			Waiter = this;
-		}
-		else if (!bCloned && Waiter != this)
-		{
-			Waiter.Ref();
-		}
+		JoinWaiter();
 		
 		toWho = who;
 
@@ -455,16 +462,7 @@ public class ScoreModifyControl : TextureNumber {
 			return;
 		}
 
-		// The original joins its Waiter as a clone does in ReuseReset: as a follower only while
-		// that Waiter still accepts scores. A clone has joined it there already.
-		if ((Waiter == null) || (!bCloned && !Waiter.bCanWait))
-		{
-			Waiter = this;
-		}
-		else if (!bCloned && Waiter != this)
-		{
-			Waiter.Ref();
-		}
+		JoinWaiter();
 
 		if (Waiter == this)
 		{
@@ -491,16 +489,7 @@ public class ScoreModifyControl : TextureNumber {
 			return;
 		}
 
-		// The original joins its Waiter as a clone does in ReuseReset: as a follower only while
-		// that Waiter still accepts scores. A clone has joined it there already.
-		if ((Waiter == null) || (!bCloned && !Waiter.bCanWait))
-		{
-			Waiter = this;
-		}
-		else if (!bCloned && Waiter != this)
-		{
-			Waiter.Ref();
-		}
+		JoinWaiter();
 
 		if (Waiter == this)
 		{

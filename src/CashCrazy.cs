@@ -256,8 +256,8 @@ public static class CashCrazy
 		PlayerPrefs.SetInt("bTutorial", bTutorial ? 1 : 0);
 		PlayerPrefs.SetInt("bReport", bReport ? 1 : 0);
 		PlayerPrefs.SetInt("bFlipScreen", bFlipScreen ? 1 : 0);
-		PlayerPrefs.SetInt("bNotFisrtGame", bNotFisrtGame ? 1 : 0);
-		PlayerPrefs.SetInt("bNotFisrtInstall", bNotFisrtInstall ? 1 : 0);
+		PlayerPrefs.SetInt("bNotFisrtGame", bNotFirstGame ? 1 : 0);
+		PlayerPrefs.SetInt("bNotFisrtInstall", bNotFirstInstall ? 1 : 0);
 		PlayerPrefs.SetInt("PlaySpeed", PlaySpeedSelected);
 		PlayerPrefs.SetFloat("SoundVolume", TPBase.SoundVolume);
 		PlayerPrefs.SetFloat("MusicVolume", TPBase.MusicVolume);
@@ -268,8 +268,8 @@ public static class CashCrazy
 		bTutorial = PlayerPrefs.GetInt("bTutorial", 1) == 0 ? false : true;
 		bReport = PlayerPrefs.GetInt("bReport", 1) == 0 ? false : true;
 		bFlipScreen = PlayerPrefs.GetInt("bFlipScreen", 0) == 0 ? false : true;
-		bNotFisrtGame = PlayerPrefs.GetInt("bNotFisrtGame", 0) == 0 ? false : true;
-		bNotFisrtInstall = PlayerPrefs.GetInt("bNotFisrtInstall", 0) == 0 ? false : true;
+		bNotFirstGame = PlayerPrefs.GetInt("bNotFisrtGame", 0) == 0 ? false : true;
+		bNotFirstInstall = PlayerPrefs.GetInt("bNotFisrtInstall", 0) == 0 ? false : true;
 		// A missing key keeps the current in-memory value rather than resetting it.
 		PlaySpeedSelected = PlayerPrefs.GetInt("PlaySpeed", PlaySpeedSelected);
 		TPBase.SoundVolume = PlayerPrefs.GetFloat("SoundVolume", TPBase.SoundVolume);
@@ -696,8 +696,8 @@ public static class CashCrazy
 	
 	public static int DiceNextNumber = 0;
 
-	public static bool bNotFisrtGame = false;
-	public static bool bNotFisrtInstall = false;
+	public static bool bNotFirstGame = false;
+	public static bool bNotFirstInstall = false;
 
 	public static string BackToTitleString = "Are you sure you want to EXIT to MAIN MENU?";
 	public static string ToFacebookString = "Are you sure you want to EXIT and visit Cash Crazy Fans' page on the FACEBOOK?";

@@ -41,15 +41,15 @@ public class FPSCounter : MonoBehaviour
 	{
 		frames++;
 		float realtimeSinceStartup = Time.realtimeSinceStartup;
-		float num = realtimeSinceStartup - lastSample;
+		float elapsed = realtimeSinceStartup - lastSample;
 		lastSample = realtimeSinceStartup;
-		timeleft -= num;
-		accum += num;
+		timeleft -= elapsed;
+		accum += elapsed;
 		if (timeleft <= 0f)
 		{
 			// Real time is used, so a time scale of zero does not stop the count; 30 frames over
 			// 1.0 s gives 30.00.
-			fps = (float)frames / accum;
+			fps = frames / accum;
 			base.guiText.text = "FPS: " + fps.ToString("F2") + ", TimePassed: " + Time.realtimeSinceStartup.ToString("F2") + " TimeDelta: " + Time.deltaTime.ToString("F3");
 			timeleft = updateInterval;
 			accum = 0f;

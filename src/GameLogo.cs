@@ -4,7 +4,7 @@ public class GameLogo : MonoBehaviour {
 	public  Texture loadingTexture;
 	public  Texture dotTexture;
 	private float rotate;
-	private float timeElpased;
+	private float timeElapsed;
 	#region Start - MonoBehaviour
 	void  Awake() {
 		TPScreenBase.CameraAdjust(Camera.main);
@@ -24,12 +24,12 @@ public class GameLogo : MonoBehaviour {
 		GUI.DrawTexture(TPScreenBase.Rect(155, 130, 175, 60), loadingTexture, ScaleMode.StretchToFill, true, 0);
 		// Three-second cycle of three, one and two dots; the frame on which the timer passes 3
 		// draws no dots.
-		if (timeElpased>3.0f) {
-			timeElpased=0;
-		} else if (timeElpased>2.0f) {
+		if (timeElapsed>3.0f) {
+			timeElapsed=0;
+		} else if (timeElapsed>2.0f) {
 			GUI.DrawTexture(TPScreenBase.Rect(290, 170, 5, 5), dotTexture, ScaleMode.StretchToFill, true, 0);
 			GUI.DrawTexture(TPScreenBase.Rect(300, 170, 5, 5), dotTexture, ScaleMode.StretchToFill, true, 0);
-		} else if (timeElpased>1.0f) {
+		} else if (timeElapsed>1.0f) {
 			GUI.DrawTexture(TPScreenBase.Rect(290, 170, 5, 5), dotTexture, ScaleMode.StretchToFill, true, 0);
 		} else {
 			GUI.DrawTexture(TPScreenBase.Rect(290, 170, 5, 5), dotTexture, ScaleMode.StretchToFill, true, 0);
@@ -40,7 +40,7 @@ public class GameLogo : MonoBehaviour {
 		// runs.
 		rotate+=0.1f;
 		// OnGUI runs for several events a frame; the frame time counts once, at the repaint.
-		if (Event.current.type==EventType.Repaint) timeElpased+=Time.deltaTime;
+		if (Event.current.type==EventType.Repaint) timeElapsed+=Time.deltaTime;
 	}
 	#endregion
 }

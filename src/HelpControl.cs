@@ -97,8 +97,8 @@ public class HelpControl : TPObject
 	/// </summary>
 	void SetNotFirstTime()
 	{
-		if(!CashCrazy.bNotFisrtGame){
-			CashCrazy.bNotFisrtGame=true;
+		if(!CashCrazy.bNotFirstGame){
+			CashCrazy.bNotFirstGame=true;
 			CashCrazy.SaveGameSetting();
 		}		
 	}
@@ -194,7 +194,7 @@ public class HelpControl : TPObject
 	public void HelpWindowCall(int id){
 		bShowTutorial=false;
 		GUI.Label(TPScreenBase.InRect(66,31,376,152),"HELP MODE:\n\n"+
-			(CashCrazy.bNotFisrtGame?string.Empty:"This is your first time to play a new game. "+
+			(CashCrazy.bNotFirstGame?string.Empty:"This is your first time to play a new game. "+
 			"If you don't want to read the help now, you could still follow the tutorial guide later. ")+
 			"Please choose one mode.");
 

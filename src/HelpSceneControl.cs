@@ -55,7 +55,7 @@ public class HelpSceneControl : TPObject
 	private bool bShowSecret=false;
 	private bool bBig=false;
 	
-	private long timeElasped = 0 ;
+	private long timeElapsed = 0 ;
 	private long startTime = 0 ;
 	
 	void Start ()
@@ -101,8 +101,8 @@ public class HelpSceneControl : TPObject
 	
 	void SetNotFirstTime()
 	{
-		if(!CashCrazy.bNotFisrtGame){
-			CashCrazy.bNotFisrtGame=true;
+		if(!CashCrazy.bNotFirstGame){
+			CashCrazy.bNotFirstGame=true;
 			CashCrazy.SaveGameSetting();
 		}		
 	}
@@ -284,7 +284,7 @@ public class HelpSceneControl : TPObject
 		if(page==0)
 		{
 			GUI.Label(TPScreenBase.InRect(66,31,376,152),"HELP MODE:\n\n"+
-				(CashCrazy.bNotFisrtGame?string.Empty:"This is your first time to play a new game. "+
+				(CashCrazy.bNotFirstGame?string.Empty:"This is your first time to play a new game. "+
 				"If you don't want to read the help now, you could still follow the tutorial guide later. ")+
 				"Please choose one mode.");
 
@@ -345,17 +345,17 @@ public class HelpSceneControl : TPObject
 			if(startTime==0)
 				startTime=System.DateTime.Now.ToFileTime();
 			
-			timeElasped=System.DateTime.Now.ToFileTime()-startTime;
+			timeElapsed=System.DateTime.Now.ToFileTime()-startTime;
 			
 			// ToFileTime counts 100 nanosecond ticks, so 70000000 is 7 seconds of banner time
 			// before it closes.
-			if(timeElasped>70000000)
+			if(timeElapsed>70000000)
 			{
 				Debug.Log("Close BANNER");
 				Muneris.CloseAds();
 				CashCrazy.Bannerloaded=false;
 				
-				timeElasped=0;
+				timeElapsed=0;
 				startTime=0;
 			}
 		}

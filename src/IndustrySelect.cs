@@ -29,12 +29,12 @@ public class IndustrySelect : TPObject
 
 	private IEnumerator Thread_Color_Black(TPCode t)
 	{
-		yield return t.ColorLerp(CurtainColor, new Color(0f, 0f, 0f, 0f), Color.black, 0.5f * CashCrazy.GetTimeScale());
+		yield return t.ColorLerp(CurtainColor, Color.clear, Color.black, 0.5f * CashCrazy.GetTimeScale());
 	}
 
 	private IEnumerator Thread_Color_Transparent(TPCode t)
 	{
-		yield return t.ColorLerp(CurtainColor, Color.black, new Color(0f, 0f, 0f, 0f), 0.5f * CashCrazy.GetTimeScale());
+		yield return t.ColorLerp(CurtainColor, Color.black, Color.clear, 0.5f * CashCrazy.GetTimeScale());
 	}
 
 	private IEnumerator Thread_Select(TPCode t)
@@ -109,17 +109,16 @@ public class IndustrySelect : TPObject
 		NewThread(Thread_Select);
 		// Centres the background 420 units in front of the camera, then scales it so its on-screen
 		// extent matches the pixel width and height.
-		Vector3 vector = mainCamera.ScreenToWorldPoint(new Vector3(mainCamera.pixelWidth / 2, mainCamera.pixelHeight / 2, 420f));
-		background.transform.position = vector;
-		Vector3 vector2 = mainCamera.WorldToScreenPoint(new Vector3(background.bounds.min.x, background.bounds.min.y, background.bounds.min.z));
-		Vector3 vector3 = mainCamera.WorldToScreenPoint(new Vector3(background.bounds.max.x, background.bounds.max.y, background.bounds.max.z));
-		int num = (int)(vector3.x - vector2.x);
-		int num2 = (int)(vector3.y - vector2.y);
-		int num3 = (int)(vector3.z - vector2.z);
-		Debug.Log("widthX: " + num);
-		Debug.Log("widthY: " + num2);
-		Debug.Log("widthZ: " + num3);
-		background.transform.localScale = new Vector3((float)mainCamera.pixelWidth / (float)num, 1f, (float)mainCamera.pixelHeight / (float)num2);
+		background.transform.position = mainCamera.ScreenToWorldPoint(new Vector3(mainCamera.pixelWidth / 2, mainCamera.pixelHeight / 2, 420f));
+		Vector3 screenMin = mainCamera.WorldToScreenPoint(background.bounds.min);
+		Vector3 screenMax = mainCamera.WorldToScreenPoint(background.bounds.max);
+		int widthX = (int)(screenMax.x - screenMin.x);
+		int widthY = (int)(screenMax.y - screenMin.y);
+		int widthZ = (int)(screenMax.z - screenMin.z);
+		Debug.Log("widthX: " + widthX);
+		Debug.Log("widthY: " + widthY);
+		Debug.Log("widthZ: " + widthZ);
+		background.transform.localScale = new Vector3((float)mainCamera.pixelWidth / widthX, 1f, (float)mainCamera.pixelHeight / widthY);
 	}
 
 	private void OnGUI()

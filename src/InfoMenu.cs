@@ -24,8 +24,8 @@ public class InfoMenu : TPObject {
 	private GameObject emitter;
 	private int nowWho;
 	
-	const string srtHuman = "Human";
-	const string srtiPhone = "A.I.";
+	const string strHuman = "Human";
+	const string strComputer = "A.I.";
 	
 	private Color topColor;
 	

@@ -206,9 +206,9 @@ public class MapSlot
 		
 		return newNeed;
 	}
-	public int GetAcquireProfit_AFRO(int acquirePrise)
+	public int GetAcquireProfit_AFRO(int acquirePrice)
 	{
-		return (int) (acquirePrise * TPMath.RandomFloat(0.7f,1.001f));
+		return (int) (acquirePrice * TPMath.RandomFloat(0.7f,1.001f));
 	}
 	public int GetCouldBeType()
 	{

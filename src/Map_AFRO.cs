@@ -47,7 +47,7 @@ public class Map_AFRO : MapControl
     
 	
     private bool bBuildChange, bWaitInvest, bInvestMeterUsed;
-    private float timeElasped;
+    private float timeElapsed;
 
 
     private static bool firstInvest = false;
@@ -409,7 +409,7 @@ public class Map_AFRO : MapControl
         TPBase.SoundObject.Play(3);
     }
 
-	private IEnumerator Thread_CalcelHoldOn(TPCode t)
+	private IEnumerator Thread_CancelHoldOn(TPCode t)
 	{
 		yield return t.Idle( 1.7f );
 		// Holds the camera and the player for 1.7 seconds after a building changes, so the change
@@ -596,7 +596,7 @@ public class Map_AFRO : MapControl
 		}
 		SlotPassScore( bTargetSlot );
 		MapCameraControl.bHoldOn = Players[whoNow].bHoldOn = bBuildChange;
-		if ( MapCameraControl.bHoldOn ) NewThread( Thread_CalcelHoldOn );
+		if ( MapCameraControl.bHoldOn ) NewThread( Thread_CancelHoldOn );
 	}
 
 	private void CameraIntoSlot(int slotNumber)
@@ -768,18 +768,18 @@ public class Map_AFRO : MapControl
 
 	private bool AskAcquire( MapSlot slot )
 	{
-		int aslScore = slot.GetAcquireScore_AFRO(); // Calculate the assets
-		if ( aslScore > Players[whoNow].Score ) return false; // To be sure if the player is able to acquire
+		int acquireScore = slot.GetAcquireScore_AFRO(); // Calculate the assets
+		if ( acquireScore > Players[whoNow].Score ) return false; // To be sure if the player is able to acquire
 		investToBuild = slot.GetSlotType();
 		if ( CashCrazy.PlayerIsHuman[whoNow] )
 		{
 			ShowBoard( 1 );
-			SetBoard( aslScore , false );
+			SetBoard( acquireScore , false );
 		}
 		else
 		{
 			ShowBoard( 3 );
-			SetBoard( aslScore , false );
+			SetBoard( acquireScore , false );
 			NewThread( Thread_ComputerAcquire ); // computer uses brain
 		}
 		return true;
@@ -791,19 +791,19 @@ public class Map_AFRO : MapControl
 		Vector2 buildingPos = GetBuildViewportPoint( slot );
 		int oldScoreLandRise = slot.GetSlotScoreLandRise();
 		int oldPlayer = slot.GetSlotWho();
-		int aslScore = slot.GetAcquireScore_AFRO(); // Calculate the assets
-		int sndScore = slot.GetAcquireProfit_AFRO( aslScore );
-		Players[oldPlayer].Score += sndScore;
+		int acquireScore = slot.GetAcquireScore_AFRO(); // Calculate the assets
+		int acquireProfit = slot.GetAcquireProfit_AFRO( acquireScore );
+		Players[oldPlayer].Score += acquireProfit;
 		Players[oldPlayer].ConfirmChangeHead( CalculateHead( Players[oldPlayer] ) );
 		textScoreBuild[oldPlayer].CancelStay();
-		Players[whoNow].Score -= aslScore;
-		TurnInfo.Invested += aslScore;
-		textScoreModify[whoNow].MoveMinusToBar_AFRO( aslScore , buildingPos );
+		Players[whoNow].Score -= acquireScore;
+		TurnInfo.Invested += acquireScore;
+		textScoreModify[whoNow].MoveMinusToBar_AFRO( acquireScore , buildingPos );
 		TPBase.SoundObject.PlayOne( 7 );
 		slot.acquireBuild_AFRO( whoNow );
-		int curScorelandRise = slot.GetSlotScoreLandRise();
-		textScoreBuild[whoNow].ShowUp( curScorelandRise , ScoreBuildControl.TYPE.PLAYER , slot , GetBuildViewportPoint );
-		ShowLandRiseChart( whoNow , slot , oldScoreLandRise , curScorelandRise , true );
+		int curScoreLandRise = slot.GetSlotScoreLandRise();
+		textScoreBuild[whoNow].ShowUp( curScoreLandRise , ScoreBuildControl.TYPE.PLAYER , slot , GetBuildViewportPoint );
+		ShowLandRiseChart( whoNow , slot , oldScoreLandRise , curScoreLandRise , true );
 		bBuildChange = true;
 	}
 
@@ -1532,13 +1532,13 @@ public class Map_AFRO : MapControl
 		// The banner is closed once it has been up for 10 seconds.
 		if (CashCrazy.Bannerloaded) 
 		{
-			timeElasped += Time.deltaTime;
-			if (timeElasped > 10.0f) 
+			timeElapsed += Time.deltaTime;
+			if (timeElapsed > 10.0f) 
 			{
 				Debug.Log ("Close BANNER");
 				Muneris.CloseAds ();
 				CashCrazy.Bannerloaded = false;
-				timeElasped = 0;
+				timeElapsed = 0;
 			}
 		}
 		

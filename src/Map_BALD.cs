@@ -31,7 +31,7 @@ public class Map_BALD : MapControl
 	int computerNo;
 	int playerNo;
 
-	float timeElasped;
+	float timeElapsed;
 
 	public override void TPObjectAwake ()
 	{
@@ -180,7 +180,7 @@ public class Map_BALD : MapControl
 		
 		if (bPressButton) {
 			if (ButtonMode == 1)
-				ShowTempoGoodPressed ();
+				ShowTempGoodPressed ();
 			else if (ButtonMode == 2)
 				ShowTempBadPressed ();
 		}
@@ -476,7 +476,7 @@ public class Map_BALD : MapControl
 		return head;
 	}
 
-	void ShowTempoGoodPressed ()
+	void ShowTempGoodPressed ()
 	{
 		if (!bButtonPressed) {
 			TPBase.SoundObject.Play (1);
@@ -603,9 +603,9 @@ public class Map_BALD : MapControl
 		// An open banner ad is closed after more than 10 seconds.
 		if(CashCrazy.Bannerloaded)
 		{
-			timeElasped += Time.deltaTime;
+			timeElapsed += Time.deltaTime;
 			
-			if(timeElasped > 10.0f)
+			if(timeElapsed > 10.0f)
 			{
 				Debug.Log("Close BANNER");
 				
@@ -613,7 +613,7 @@ public class Map_BALD : MapControl
 				
 				CashCrazy.Bannerloaded = false;
 				
-				timeElasped = 0;
+				timeElapsed = 0;
 			}	
 		}
 		
@@ -624,7 +624,7 @@ public class Map_BALD : MapControl
 		switch (ButtonMode) {
 		case 1:
 			if (MultipleBackMark.bShowButton && CheckTouch () && MultipleBackMark.IsButtonPressed (TouchPos)) {
-				ShowTempoGoodPressed ();
+				ShowTempGoodPressed ();
 			}
 			break;
 		case 2:

@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class PlayerSelectMenu : MonoBehaviour {
 	
-	const string srtHuman = "Human";
-	const string srtiPhone = "A.I.";
+	const string strHuman = "Human";
+	const string strComputer = "A.I.";
 	
 	public GUISkin skin;
 	public GUISkin optionSkin;
@@ -12,7 +12,7 @@ public class PlayerSelectMenu : MonoBehaviour {
 	public MeshRenderer background;
 	public Camera mainCamera;
 	
-	private float timeElasped=0;
+	private float timeElapsed=0;
 	
 	#region Unity
 	/// <summary>
@@ -76,13 +76,13 @@ public class PlayerSelectMenu : MonoBehaviour {
 		// Closes the banner about 10 s after it loads. The timer advances by frame time once a
 		// frame, at the repaint, though OnGUI can run several times per frame.
 		if(CashCrazy.Bannerloaded) {
-			if(Event.current.type == EventType.Repaint) timeElasped += Time.deltaTime;
-			if(timeElasped > 10F)
+			if(Event.current.type == EventType.Repaint) timeElapsed += Time.deltaTime;
+			if(timeElapsed > 10F)
 			{
 				Debug.Log ("Close BANNER");
 				Muneris.CloseAds();
 				CashCrazy.Bannerloaded = false;
-				timeElasped=0F;
+				timeElapsed=0F;
 			}
 		}
 
@@ -142,42 +142,42 @@ public class PlayerSelectMenu : MonoBehaviour {
 		
 		// Green marks the current choice for each player's Human/A.I. toggle.
 		GUI.color = (CashCrazy.PlayerIsHuman[0] == true ? Color.green : Color.white);
-		if(GUI.Button(TPScreenBase.Rect(92, 55, 76, 38), srtHuman, "Side"))
+		if(GUI.Button(TPScreenBase.Rect(92, 55, 76, 38), strHuman, "Side"))
 		{
 			TPBase.SoundObject.Play(8);
 			CashCrazy.PlayerIsHuman[0] = true;
 		}
 		
 		GUI.color = (CashCrazy.PlayerIsHuman[0] == false ? Color.green : Color.white);
-		if(GUI.Button(TPScreenBase.Rect(172, 55, 76, 38), srtiPhone, "Side")) 
+		if(GUI.Button(TPScreenBase.Rect(172, 55, 76, 38), strComputer, "Side")) 
 		{
 			TPBase.SoundObject.Play(8);
 			CashCrazy.PlayerIsHuman[0] = false;
 		}
 
 		GUI.color = (CashCrazy.PlayerIsHuman[1] == true ? Color.green : Color.white);
-		if(GUI.Button(TPScreenBase.Rect(92, 165, 76, 38), srtHuman, "Side")) 
+		if(GUI.Button(TPScreenBase.Rect(92, 165, 76, 38), strHuman, "Side")) 
 		{
 			TPBase.SoundObject.Play(8);
 			CashCrazy.PlayerIsHuman[1] = true;
 		}
 		
 		GUI.color = (CashCrazy.PlayerIsHuman[1] == false ? Color.green : Color.white);
-		if(GUI.Button(TPScreenBase.Rect(172, 165, 76, 38), srtiPhone, "Side")) 
+		if(GUI.Button(TPScreenBase.Rect(172, 165, 76, 38), strComputer, "Side")) 
 		{
 			TPBase.SoundObject.Play(8);
 			CashCrazy.PlayerIsHuman[1] = false;
 		}
 		
 		GUI.color = (CashCrazy.PlayerIsHuman[2] == true ? Color.green : Color.white);
-		if(GUI.Button(TPScreenBase.Rect(92, 270, 76, 38), srtHuman, "Side")) 
+		if(GUI.Button(TPScreenBase.Rect(92, 270, 76, 38), strHuman, "Side")) 
 		{
 			TPBase.SoundObject.Play(8);
 			CashCrazy.PlayerIsHuman[2] = true;
 		}
 		
 		GUI.color = (CashCrazy.PlayerIsHuman[2] == false ? Color.green : Color.white);
-		if(GUI.Button(TPScreenBase.Rect(172, 270, 76, 38), srtiPhone, "Side")) 
+		if(GUI.Button(TPScreenBase.Rect(172, 270, 76, 38), strComputer, "Side")) 
 		{
 			TPBase.SoundObject.Play(8);
 			CashCrazy.PlayerIsHuman[2] = false;

@@ -18,7 +18,7 @@ public class StartTitle : TPObject
 	public static int	MenuLayer;
 	public static bool	Bannerload;
 
-	private float		timeElasped;
+	private float		timeElapsed;
 
 	/// <summary>
 	/// Frames left to paint the spare screen borders black; counts down to zero, then the clear is
@@ -36,7 +36,7 @@ public class StartTitle : TPObject
 		Muneris.LoadAds("ads", new Ad_Delegate(), Muneris.AdAlignment.TOP_LEFT);
 		Muneris.LoadTakeover("featured", new Takeover_Delegate());
 
-		timeElasped = 0f;
+		timeElapsed = 0f;
 
 		TPScreenBase.CameraAdjust( Camera.mainCamera );
 		TPScreenBase.GUISkin( funSkin );
@@ -72,14 +72,14 @@ public class StartTitle : TPObject
 		// The banner is closed after more than 10 seconds; OnGUI can run several times per frame,
 		// so the frame time counts once, at the repaint.
 		if ( CashCrazy.Bannerloaded ) {
-			if ( Event.current.type == EventType.Repaint ) timeElasped += Time.deltaTime;
+			if ( Event.current.type == EventType.Repaint ) timeElapsed += Time.deltaTime;
 
-			if (timeElasped > 10f) {
+			if (timeElapsed > 10f) {
 				Debug.Log("Close BANNER");
 
 				Muneris.CloseAds();
 				CashCrazy.Bannerloaded = false;
-				timeElasped = 0f;
+				timeElapsed = 0f;
 			}
 		}
 
@@ -101,7 +101,7 @@ public class StartTitle : TPObject
 
 		// On the very first GUI pass nothing is drawn; the flag is set in the else branch and
 		// menus appear from the next pass.
-		if (CashCrazy.bNotFisrtInstall) {
+		if (CashCrazy.bNotFirstInstall) {
 			// A time scale of zero is how the Options button opens the option window, so pausing
 			// and options share one state.
 			if (0f == Time.timeScale) {
@@ -197,6 +197,6 @@ public class StartTitle : TPObject
 					break;
 				}
 			}
-		} else CashCrazy.bNotFisrtInstall = true;
+		} else CashCrazy.bNotFirstInstall = true;
 	}
 }

@@ -23,7 +23,7 @@ public class CashArray
 		{
 			// Writes store the raw value unscaled, so a value written with a rate other than 1
 			// reads back differently.
-			data[i] = (int)value ;
+			data[i] = value ;
 		}
 	}
 	

@@ -238,7 +238,7 @@ public class InfoMenu : TPObject {
 				// The bar is this player's share of the sum scaled to 280 px and anchored at the
 				// right (x = 382). For example, 500 of 2000 gives 70 px. An all-zero sum is never
 				// reached, because a bar is drawn only when this total is above 0.
-				float len = (float)info.TotalAsset[player] / (float)info.SumTotalAsset * 280;
+				float len = (float)info.TotalAsset[player] / info.SumTotalAsset * 280;
 				GUI.Label(TPScreenBase.Rect(382 - len, 92, len, 16), string.Empty, "asset");
 			}
 			GUI.color = Color.white;
@@ -262,7 +262,7 @@ public class InfoMenu : TPObject {
 			GUI.Label(TPScreenBase.Rect(100, 170, 284, 20), string.Empty, "assetback");	// back 280 fade out 4
 			if(info.TotalAsset[player] > 0) {
 				GUI.color = colorWho[player];
-				float len = (float)info.TotalAsset[player] / (float)info.SumTotalAsset * 280;
+				float len = (float)info.TotalAsset[player] / info.SumTotalAsset * 280;
 				GUI.Label(TPScreenBase.Rect(382 - len, 172, len, 16), string.Empty, "asset");
 			}
 			GUI.color = Color.white;
@@ -282,7 +282,7 @@ public class InfoMenu : TPObject {
 			GUI.Label(TPScreenBase.Rect(100, 252, 284, 20), string.Empty, "assetback");	// back 280 fade out 4
 			if(info.TotalAsset[nowWho] > 0) {
 				GUI.color = colorWho[nowWho];
-				float len = (float)info.TotalAsset[nowWho] / (float)info.SumTotalAsset * 280;
+				float len = (float)info.TotalAsset[nowWho] / info.SumTotalAsset * 280;
 				GUI.Label(TPScreenBase.Rect(382 - len, 254, len, 16), string.Empty, "asset");
 			}
 			GUI.color = Color.white;

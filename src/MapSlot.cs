@@ -181,11 +181,11 @@ public class MapSlot
 		
 		// The base takeover cost is the type base plus twice (score+landRise). Each positive
 		// neighbour effect adds the base again and a quarter of the total.
-		newNeed = CashCrazy.BUILD_SCORE._ARRAY[type] + ((int) (allScore * 2));	
+		newNeed = CashCrazy.BUILD_SCORE._ARRAY[type] + allScore * 2;	
 		sideEffect = GetSlotSideEffect();
 		if(sideEffect > 0)
 		{
-			newNeed += (int) (sideEffect * CashCrazy.BUILD_SCORE._ARRAY[type]) + ((int) (allScore * sideEffect * 0.25f));	
+			newNeed += sideEffect * CashCrazy.BUILD_SCORE._ARRAY[type] + ((int) (allScore * sideEffect * 0.25f));	
 		}
 		else if(sideEffect < 0)
 		{
@@ -196,7 +196,7 @@ public class MapSlot
 			{
 				// Since sideEffect is negative here, adding the term lowers newNeed, down to the
 				// floor below.
-				newNeed += ((int) (sideEffect * CashCrazy.BUILD_SCORE._ARRAY[type])) + ((int) (allScore * sideEffect * 0.25f));	
+				newNeed += sideEffect * CashCrazy.BUILD_SCORE._ARRAY[type] + ((int) (allScore * sideEffect * 0.25f));	
 				if(newNeed < CashCrazy.BUILD_SCORE._ARRAY[type])
 				{
 					newNeed = CashCrazy.BUILD_SCORE._ARRAY[type];
@@ -623,7 +623,7 @@ public class MapSlot
 			Build.MoveConstruct();
 		}
 		
-		return (TPObject) Build;
+		return Build;
 	}
 	public void acquireBuild_AFRO(int newOwner)
 	{
@@ -674,7 +674,7 @@ public class MapSlot
 			Build.MoveConstruct();
 		}
 		
-		return (TPObject) Build;
+		return Build;
 	}
 	
 	public struct Location

@@ -22,7 +22,7 @@ public class NumberTextureVault : MonoBehaviour {
 		
 		CashCrazy.NumberTextureVault = this;
 		// Comma width as a fraction of the screen width, used as spacing between characters.
-		Space = (float)Comma.width / (float)Screen.width;
+		Space = (float)Comma.width / Screen.width;
 		
 		// The object is only a data holder, so it is deactivated.
 		this.gameObject.active = false;

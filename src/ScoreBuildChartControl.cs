@@ -85,13 +85,13 @@ public class ScoreBuildChartControl : TPTexture {
 		switch (MaterialType)
 		{
 		case TYPE.SAME:
-			guiTexture.texture = (Texture)Same;
+			guiTexture.texture = Same;
 			break;
 		case TYPE.UP:
-			guiTexture.texture = (Texture)Up;
+			guiTexture.texture = Up;
 			break;
 		case TYPE.DOWN:
-			guiTexture.texture = (Texture)Down;
+			guiTexture.texture = Down;
 			break;
 		}
 

@@ -20,7 +20,7 @@ public class AwardPlayerControl : TPObject
 
 	public override void TPObjectAwake()
 	{
-		Heads    = new GameObject[3] ;
+		Heads    = new GameObject[CashCrazy.PLAYER_LENGTH] ;
 		// Heads[1] is character_02 and Heads[2] is character_01, so the Who index follows this
 		// order rather than the child names.
 		Heads[0] = thisTransform.FindChild("character_00/target_body").gameObject ;
@@ -50,7 +50,7 @@ public class AwardPlayerControl : TPObject
 	{
 		Debug.Log( "SetWho: "+w ) ;
 		// Who is reduced modulo 3, so seat 4, for example, shows the same head as seat 1.
-		Who = w % 3 ;
+		Who = w % CashCrazy.PLAYER_LENGTH ;
 		switch( Who )
 		{
 		case 0 :

@@ -27,7 +27,7 @@ public class GameInterface3D : TPObject {
 	#region Start - TPObject
 	public override void TPObjectAwake() {
 		CashCrazy.GameInterface=this;
-		Player=(GameInterface3DPlayer)TPUnity.New("Prefabs/_Interfaces/iCharacter_interface",new Vector3(-225,-95,70),Quaternion.AngleAxis(180, Vector3.up),"GameInterface3DPlayer");
+		Player=(GameInterface3DPlayer)TPUnity.New(CashCrazy.INTERFACE.PLAYER,new Vector3(-225,-95,70),Quaternion.AngleAxis(180, Vector3.up),"GameInterface3DPlayer");
 		Player.SetCamera(viewCamera);
 		Player.SetHeadNoEffect(0);
 		Player.SetWho(0);
@@ -71,7 +71,7 @@ public class GameInterface3D : TPObject {
 		HideBuild();
 		// Hides any shown build first, so a rejected call still leaves nothing shown; who of 15
 		// and an out-of-range index show nothing.
-		if (who==15 || index<0 || index>=Build.Length) return;
+		if (who==CashCrazy.PLAYER.NOBODY || index<0 || index>=Build.Length) return;
 		buildShowing=Build[index];
 		buildShowing.SetWho(who, index);
 		buildShowing.Show(true);
@@ -210,7 +210,7 @@ public class GameInterface3DPlayer : TPObject {
 	int Head=0,newWho,newHead;
 	#region Start - TPObject
 	public override void TPObjectAwake() {
-		Heads=new GameObject[3];
+		Heads=new GameObject[CashCrazy.PLAYER_LENGTH];
 		// Index 1 uses character_02 and index 2 uses character_01, so head indices do not follow
 		// the child names.
 		Heads[0]=thisTransform.FindChild("character_00/target_body").gameObject;
@@ -259,7 +259,7 @@ public class GameInterface3DPlayer : TPObject {
 	public void HairExplode() {
 		HairExplodeEmitter effect=(HairExplodeEmitter)New(CashCrazy.SpriteEmitter.HairExplodeEmitter, Vector3.zero, typeof(HairExplodeEmitter));
 		effect.SetParent(Heads[Head]);
-		effect.layer=11;
+		effect.layer=CashCrazy.LAYER.INTERFACE3D;
 	}
 	#endregion
 	public void SetCamera(Camera c) {viewCamera=c;}
@@ -278,7 +278,7 @@ public class GameInterface3DPlayer : TPObject {
 	#region Who
 	public void SetWho(int w) {
 		// The player number is wrapped modulo 3 and exactly one head renderer is left enabled.
-		switch (Who=w%3) {
+		switch (Who=w%CashCrazy.PLAYER_LENGTH) {
 			case 0:Heads[0].renderer.enabled=true; Heads[1].renderer.enabled=false; Heads[2].renderer.enabled=false; break;
 			case 1:Heads[1].renderer.enabled=true; Heads[0].renderer.enabled=false; Heads[2].renderer.enabled=false; break;
 			case 2:Heads[2].renderer.enabled=true; Heads[0].renderer.enabled=false; Heads[1].renderer.enabled=false; break;

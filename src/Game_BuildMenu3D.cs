@@ -111,7 +111,7 @@ public class BuildMenu3D : TPObject {
 		if (currectIndex<0) return;
 		TPBase.SoundObject.PlayOne(7);
 		Current=NewGameObject(CashCrazy.BUILD._MENU_ARRAY[currectIndex], new Vector3(0,-50,55), Quaternion.AngleAxis(180, Vector3.up));
-		TPUnity.SetObjectLayer(Current, 10);
+		TPUnity.SetObjectLayer(Current, CashCrazy.LAYER.MENU3D);
 		CashCrazy.BuildMaterial.SetBuild(Current.transform, currectIndex, CurrentPlayer);
 		Current.transform.parent=thisTransform;
 	}

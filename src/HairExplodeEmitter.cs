@@ -12,7 +12,7 @@ public class HairExplodeEmitter : TPObject
 
         // Layer 11 enlarges the particles three times and spreads their random velocity by 3 on x
         // and y and 5 on z.
-        if (layer == 11)
+        if (layer == CashCrazy.LAYER.INTERFACE3D)
         {
             ParticleEmitter pe = particleEmitter;
 

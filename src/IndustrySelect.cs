@@ -44,7 +44,7 @@ public class IndustrySelect : TPObject
 		CurrentPlayer = 0;
 		// Players 0 to 2 pick in turn; a human is shown the tutorial, a computer player gets a
 		// short wait and then picks automatically.
-		while (CurrentPlayer < 3)
+		while (CurrentPlayer < CashCrazy.PLAYER_LENGTH)
 		{
 			if (CashCrazy.PlayerIsHuman[CurrentPlayer])
 			{

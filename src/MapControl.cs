@@ -32,7 +32,7 @@ public class MapControl : TPObject
 	
 	public int whoNow;
 	
-	public PlayerControl[] Players = new PlayerControl[3];
+	public PlayerControl[] Players = new PlayerControl[CashCrazy.PLAYER_LENGTH];
 			
 	protected MapSlot[] Slots;
 	
@@ -77,7 +77,7 @@ public class MapControl : TPObject
 		CashCrazy.Map = this;
 		// Each player's floating score-change text calls back here when it reaches the bar, so the
 		// shown score updates only then.
-		for(int index = 0; index < 3; index++)
+		for(int index = 0; index < CashCrazy.PLAYER_LENGTH; index++)
 		{
 			textScoreModify[index].SetArriveCallback(ScoreModifyArriveBar);
 		}
@@ -105,7 +105,7 @@ public class MapControl : TPObject
 	public static int GetPlayerNumber(int newNum)
 	{
 		// The result has no sign correction, so a negative input gives a negative player index.
-		return newNum % 3;
+		return newNum % CashCrazy.PLAYER_LENGTH;
 	}
 	/// <summary>
 	/// Runs forever. Every 300 seconds of the TPCode idle clock it empties every object vault.
@@ -244,9 +244,9 @@ public class MapControl : TPObject
 	/// </summary>
 	public void CompareScore()
 	{
-		int[] iarray = new int[3];
+		int[] iarray = new int[CashCrazy.PLAYER_LENGTH];
 		
-		for(int i = 0; i< 3; i++)
+		for(int i = 0; i< CashCrazy.PLAYER_LENGTH; i++)
 		{
 			iarray[i] = i;
 		}
@@ -255,7 +255,7 @@ public class MapControl : TPObject
 		{
 			// j starts at i, so each pass moves the highest remaining score into position i. When
 			// scores are tie, the lower seat keeps the higher place.
-			for(int j = i; j < 3; j++)
+			for(int j = i; j < CashCrazy.PLAYER_LENGTH; j++)
 			{
 				if(Players[iarray[i]].Score < Players[iarray[j]].Score)
 				{
@@ -265,7 +265,7 @@ public class MapControl : TPObject
 				}
 			}
 		}
-		for(int i = 0; i < 3; i++)
+		for(int i = 0; i < CashCrazy.PLAYER_LENGTH; i++)
 		{
 			if(barPlayerScore[iarray[i]].Rank != i)
 			{
@@ -281,7 +281,7 @@ public class MapControl : TPObject
 	public void RecordAward()
 	{
 		CompareScore();
-		for(int i = 0;i < 3; i++)
+		for(int i = 0;i < CashCrazy.PLAYER_LENGTH; i++)
 		{
 			CashCrazy.ScoreVault.Score[i] = Players[i].Score;
 			CashCrazy.ScoreVault.Rank[i] = Players[i].Rank;
@@ -342,7 +342,7 @@ public class MapControl : TPObject
 	}
 	public virtual void ScoreModifyArriveBar(int who)
 	{
-		for(int i = 0;i < 3; i++)
+		for(int i = 0;i < CashCrazy.PLAYER_LENGTH; i++)
 		{
 			textPlayerScore[i].Change(Players[i].Score);
 		}

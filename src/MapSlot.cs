@@ -482,8 +482,8 @@ public class MapSlot
 	}
 	public bool IsSlotOthersAsset(int who)
 	{
-		// 15 appears to be the unowned value, since it is never counted as another player's asset.
-		return (owner != who) && (owner != 15);
+		// An unowned slot is never counted as another player's asset.
+		return (owner != who) && (owner != CashCrazy.PLAYER.NOBODY);
 	}
 	public int GetSideEffect_AFRO(MapSlot fromSlot)
 	{
@@ -493,22 +493,22 @@ public class MapSlot
 	{
 		// Equal types, or a special 14/15 plot, have no effect on each other. A 14/15 neighbour
 		// always boosts a building.
-		if(fromType == type || type == 14 || type == 15)
+		if(fromType == type || type == CashCrazy.BUILD_TYPE.EVENT || type == CashCrazy.BUILD_TYPE.PUBLIC)
 		{
 			return 0;
 		}
 		
-		if(fromType == 14 || fromType == 15)
+		if(fromType == CashCrazy.BUILD_TYPE.EVENT || fromType == CashCrazy.BUILD_TYPE.PUBLIC)
 		{
 			return 1;
 		}
 		
-		if(fromType == 0)
+		if(fromType == CashCrazy.BUILD_TYPE.GRASSLAND)
 		{
 			//grass land
 			return CashCrazy.BUILD_RESTRAIN._GRASSLAND_ARRAY[type];
 		}
-		if(type == 0)
+		if(type == CashCrazy.BUILD_TYPE.GRASSLAND)
 		{
 			return CashCrazy.BUILD_RESTRAIN._GRASSLAND_ARRAY[fromType];
 		}
@@ -526,20 +526,20 @@ public class MapSlot
 	/// </summary>
 	public int GetSideEffectToType_AFRO(int toType)
 	{
-		if(toType == type || toType == 14 || toType == 15)
+		if(toType == type || toType == CashCrazy.BUILD_TYPE.EVENT || toType == CashCrazy.BUILD_TYPE.PUBLIC)
 		{
 			return 0;
 		}
 		
-		if(type == 0)
+		if(type == CashCrazy.BUILD_TYPE.GRASSLAND)
 		{
 			return CashCrazy.BUILD_RESTRAIN._GRASSLAND_ARRAY[toType];
 		}
-		if(type == 14 || type == 15)
+		if(type == CashCrazy.BUILD_TYPE.EVENT || type == CashCrazy.BUILD_TYPE.PUBLIC)
 		{
 			return 1;
 		}
-		if(toType == 0)
+		if(toType == CashCrazy.BUILD_TYPE.GRASSLAND)
 		{
 			return CashCrazy.BUILD_RESTRAIN._GRASSLAND_ARRAY[type];
 		}
@@ -571,7 +571,7 @@ public class MapSlot
 	public bool newBuildingNoEffect(int who,int buildType,Transform parent)
 	{
 		// Special plots 14 and 15 get no building object, so Build stays as it was.
-		if(buildType == 14 || buildType == 15)
+		if(buildType == CashCrazy.BUILD_TYPE.EVENT || buildType == CashCrazy.BUILD_TYPE.PUBLIC)
 		{
 			return false;
 		}

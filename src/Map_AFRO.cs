@@ -43,7 +43,7 @@ public class Map_AFRO : MapControl
                 investChange;
     
     
-    private int[] PlayerLandValue = new int[3];
+    private int[] PlayerLandValue = new int[CashCrazy.PLAYER_LENGTH];
     
 	
     private bool bBuildChange, bWaitInvest, bInvestMeterUsed;
@@ -70,7 +70,7 @@ public class Map_AFRO : MapControl
 	private void InitGame()
 	{
 		MapCameraControl.CameraIntoSlot = null;
-		for ( int i = 0  ; i < 3 ; i ++ )
+		for ( int i = 0  ; i < CashCrazy.PLAYER_LENGTH ; i ++ )
 		{
 			if ( CashCrazy.PlayerIsHuman[i] ) playerNo ++;
 			else computerNo ++;
@@ -94,7 +94,7 @@ public class Map_AFRO : MapControl
 			if ( CashCrazy.bContinue )
 				Slots[ii].RestoreAll( ii , thisTransform.parent );
 			else
-			Slots[ii].SetIndexTypeOwnerScore_AFRO( ii , 15 , 14 , thisTransform.parent );
+			Slots[ii].SetIndexTypeOwnerScore_AFRO( ii , CashCrazy.PLAYER.NOBODY , CashCrazy.BUILD_TYPE.EVENT , thisTransform.parent );
 			
 			for ( int j = 1 ; j < 9 ; j ++ )
 			{
@@ -132,12 +132,12 @@ public class Map_AFRO : MapControl
 		Muneris.LogEventParams( "Is Player" , "Mad Marcy" , CashCrazy.PlayerIsHuman[0] , "Sandra Snob" , CashCrazy.PlayerIsHuman[1] , "Mucho Lucho" , CashCrazy.PlayerIsHuman[2] );
 		Muneris.LogEventParams( "Player Type" , "computerNo" , computerNo , "playerNo" , playerNo );
 
-		for ( int i = 0  ; i < 27 ; i ++ )
+		for ( int i = 0  ; i < SLOT_LENGTH ; i ++ )
 		{
 			
 			SetSideSlot( i );
 		}
-		for ( int i = 0  ; i < 3 ; i ++ )
+		for ( int i = 0  ; i < CashCrazy.PLAYER_LENGTH ; i ++ )
 		{
 			int ii = i * 9;
 			if ( CashCrazy.bContinue )
@@ -148,9 +148,9 @@ public class Map_AFRO : MapControl
 			}
 			else
 			{
-				textPlayerScore[i].InitNum( 5000 );
-				PlayerControl player = NewPlayer( i , CalculateHead( 5000 ) , "Player " + i , ii );
-				player.Score = 5000;
+				textPlayerScore[i].InitNum( CashCrazy.PLAYER.AFRO_INIT_SCORE );
+				PlayerControl player = NewPlayer( i , CalculateHead( CashCrazy.PLAYER.AFRO_INIT_SCORE ) , "Player " + i , ii );
+				player.Score = CashCrazy.PLAYER.AFRO_INIT_SCORE;
 				player.ConfirmData();
 				player.PlayerIntoSlot = PlayerIntoSlot;
 			}
@@ -451,7 +451,7 @@ public class Map_AFRO : MapControl
 				if ( ! bFinalCountDown )
 					bFinalCountDown = HaveToFinalCountDown();
 			}
-			for ( whoNow = 0 ; whoNow < 3 ; whoNow ++ )
+			for ( whoNow = 0 ; whoNow < CashCrazy.PLAYER_LENGTH ; whoNow ++ )
 			{
 				TurnInfo.Clean();
 				if ( CashCrazy.bContinue )
@@ -535,7 +535,7 @@ public class Map_AFRO : MapControl
 				else
 					yield return t.Idle( 1.0f * CashCrazy.GetTimeScale() );
 
-				TPUnity.New( "Prefabs/_Interfaces/InfoBoard_new" );
+				TPUnity.New( CashCrazy.INTERFACE.INFOMENU );
 				if ( this.InfoMenu != null )
 				{
 					this.InfoMenu.SetCamera( viewCamera );
@@ -608,7 +608,7 @@ public class Map_AFRO : MapControl
 		if ( slot.bFinSettled ) MapCameraControl.bFastTour = false;
 		slot.bFinSettled = true;
 		// 15 marks an unowned slot; corner slots are created with owner 15.
-		if ( who == 15 ) return;
+		if ( who == CashCrazy.PLAYER.NOBODY ) return;
 		if ( MapCameraControl.bFastTour )
 		{
 			// During the final tour each owned slot pays its owner its value once, so the awards
@@ -627,7 +627,7 @@ public class Map_AFRO : MapControl
     private void CalculateScore()
 	{
 		ConfirmScore( whoNow );
-		for ( int i = 0 ; i < 3 ; i ++ )
+		for ( int i = 0 ; i < CashCrazy.PLAYER_LENGTH ; i ++ )
 			Players[i].ConfirmData();
 		CashCrazy.GameInterface.ConfirmChangeHead( Players[whoNow].ConfirmChangeHead( CalculateHead( Players[whoNow] ) ) );
 		// The saved turn index points at the next player, so a continued game resumes with whoever
@@ -654,7 +654,7 @@ public class Map_AFRO : MapControl
 
     private void ConfirmAllPlayerData()
 	{
-		for ( int i = 0 ; i < 3 ; i ++ )
+		for ( int i = 0 ; i < CashCrazy.PLAYER_LENGTH ; i ++ )
 		{
 			Players[i].ConfirmData();
 			Players[i].ConfirmChangeHead( CalculateHead( Players[i] ) );
@@ -687,7 +687,7 @@ public class Map_AFRO : MapControl
 		int i, a;
 		MapSlot slot;
 		long max = long.MinValue;
-		for ( i = 0 ; i < 3 ; i ++ )
+		for ( i = 0 ; i < CashCrazy.PLAYER_LENGTH ; i ++ )
 		{
 			TurnInfo.TotalAsset[i] = Players[i].Score;
 		}
@@ -697,11 +697,11 @@ public class Map_AFRO : MapControl
 			a = slot.GetSlotWho();
 			// Unowned slots (owner 15) add nothing; every other owner value must be 0..2 to index
 			// TotalAsset.
-			if ( a == 15 ) continue;
+			if ( a == CashCrazy.PLAYER.NOBODY ) continue;
 			TurnInfo.TotalAsset[a] += slot.GetDeductScore_AFRO( 0 );
 		}
 		TurnInfo.SumTotalAsset = 0;
-		for ( i = 0 ; i < 3 ; i ++ )
+		for ( i = 0 ; i < CashCrazy.PLAYER_LENGTH ; i ++ )
 		{
 			// Negative totals are left out of the sum but can still win the top spot when all
 			// three are negative, because max starts at long.MinValue.
@@ -718,7 +718,7 @@ public class Map_AFRO : MapControl
 	private void CalculateLandValue()
 	{
 		int i;
-		for ( i = 0 ; i < 3 ; i ++ )
+		for ( i = 0 ; i < CashCrazy.PLAYER_LENGTH ; i ++ )
 		{
 			PlayerLandValue[i] = 0;
 		}
@@ -726,7 +726,7 @@ public class Map_AFRO : MapControl
 		{
 			MapSlot slot = Slots[i];
 			int a = slot.GetSlotWho();
-			if ( a == 15 ) continue;
+			if ( a == CashCrazy.PLAYER.NOBODY ) continue;
 			PlayerLandValue[a] += slot.GetDeductScore_AFRO( 0 );
 		}
 	}
@@ -734,7 +734,7 @@ public class Map_AFRO : MapControl
 	private bool HaveToFinalCountDown()
 	{
 		CalculateLandValue();
-		for ( int i = 0 ; i < 3 ; i ++ )
+		for ( int i = 0 ; i < CashCrazy.PLAYER_LENGTH ; i ++ )
 		{
 			// The game goes straight into a 9-turn countdown if anyone reaches 900000 cash or if a
 			// player's cash plus land value drops to 210 or less.
@@ -1388,7 +1388,7 @@ public class Map_AFRO : MapControl
 		slot.GetSlotWhoType( out oldW , out oldT );
 		CashCrazy.GameInterface.ResetInfo_AFRO();
 		// Types 14 and 15 are the corner slots, which have no income, fee or investment.
-		if ( oldT == 14 || oldT == 15 ) return false;
+		if ( oldT == CashCrazy.BUILD_TYPE.EVENT || oldT == CashCrazy.BUILD_TYPE.PUBLIC ) return false;
 		else if ( oldW == whoNow ) // Your building
 		{
 			CashCrazy.GameInterface.bPassFee = false;
@@ -1468,7 +1468,7 @@ public class Map_AFRO : MapControl
 		else
 			vault.FinalCount = 0;
 		vault.WhoNow = saveWhoNow;
-		for ( int i = 0 ; i < 3 ; i ++ )
+		for ( int i = 0 ; i < CashCrazy.PLAYER_LENGTH ; i ++ )
 		{
 			vault.Head[i] = Players[i].oldHead;
 			// Only the confirmed old values are saved, so a continued game starts from the last
@@ -1477,7 +1477,7 @@ public class Map_AFRO : MapControl
 			vault.Score[i] = Players[i].oldScore;
 			vault.SlotNumber[i] = Players[i].oldCurrentSlotNumber;
 		}
-		for ( int i = 0 ; i < 27 ; i ++ )
+		for ( int i = 0 ; i < SLOT_LENGTH ; i ++ )
 		{
 			vault.SlotOwner[i] = Slots[i].oldOwner;
 			vault.SlotBuild[i] = Slots[i].oldType;
@@ -1502,7 +1502,7 @@ public class Map_AFRO : MapControl
 	{
 		TPScreenBase.GUISkin( skin );
 		TurnInfo = new OneTurnInfo();
-        Slots = new MapSlot[27];
+        Slots = new MapSlot[SLOT_LENGTH];
 		if ( CashCrazy.bContinue )
 		{
 			bGameStill = CashCrazy.ScoreVault.bGameStill;

@@ -50,12 +50,12 @@ public class Map_BALD : MapControl
 	/// </summary>
 	void InitGame ()
 	{
-		pubSlotCount = 27;
+		pubSlotCount = SLOT_LENGTH;
 		
 		// calculate slot location
 		int i, si;
 		Vector3 dirPlayerToBuildVec, translateVec;
-		for (i=0; i<3; ++i) {
+		for (i=0; i<CashCrazy.PLAYER_LENGTH; ++i) {
 			// compute player number
 			if (CashCrazy.PlayerIsHuman [i])
 				playerNo++;
@@ -90,7 +90,7 @@ public class Map_BALD : MapControl
 				if (Slots [si].RestoreAll (si, thisTransform.parent))
 					pubSlotCount--;
 			} else 
-				Slots [si].SetIndexTypeOwnerScore_BALD (si, 15, 15, 5);
+				Slots [si].SetIndexTypeOwnerScore_BALD (si, CashCrazy.PLAYER.NOBODY, CashCrazy.BUILD_TYPE.PUBLIC, 5);
 			
 			
 			// set slot 1 to 8 - build and player
@@ -119,7 +119,7 @@ public class Map_BALD : MapControl
 					if (Slots [si + k].RestoreAll (si + k, thisTransform.parent))
 						pubSlotCount--;
 				} else 
-					Slots [si + k].SetIndexTypeOwnerScore_BALD (si + k, 15, 15, 2);
+					Slots [si + k].SetIndexTypeOwnerScore_BALD (si + k, CashCrazy.PLAYER.NOBODY, CashCrazy.BUILD_TYPE.PUBLIC, 2);
 			} // for (int k=1; k<9; ++k)
 		} // for (int i=0; i<3; ++i)
 
@@ -132,11 +132,11 @@ public class Map_BALD : MapControl
 
 		// Run only once all 27 slots exist, since a slot's side neighbour may come from a later
 		// side.
-		for (i=0; i<27; ++i) 
+		for (i=0; i<SLOT_LENGTH; ++i) 
 			SetSideSlot(i);
 
 		// three player
-		for (i=0; i<3; ++i) {
+		for (i=0; i<CashCrazy.PLAYER_LENGTH; ++i) {
 			si = i * 9;
 			PlayerControl pc;
 			// restore player
@@ -221,7 +221,7 @@ public class Map_BALD : MapControl
 			}
 
 			whoNow = 0;
-			while (whoNow < 3) {
+			while (whoNow < CashCrazy.PLAYER_LENGTH) {
 				// enter continue game
 				if (CashCrazy.bContinue) {
 					if (whoNow != CashCrazy.ScoreVault.WhoNow) {
@@ -383,7 +383,7 @@ public class Map_BALD : MapControl
 	/// </summary>
 	bool HaveToFinalCountDown ()
 	{
-		for (int i=0; i<3; ++i) {
+		for (int i=0; i<CashCrazy.PLAYER_LENGTH; ++i) {
 			if (Players [i].Score >= 300) {
 				FinalCount = 9;
 				ShowFinal ();
@@ -417,7 +417,7 @@ public class Map_BALD : MapControl
 		bool bDefeat = false;
 		
 		if (SetBuilding (CashCrazy.BUILD_TYPE._ARRAY [CashCrazy.PlayerIndustry [whoNow]], out defeatWho, out defeatScore, out newScore)) {
-			if (defeatWho == 15) {
+			if (defeatWho == CashCrazy.PLAYER.NOBODY) {
 				pubSlotCount--;
 				textPubSlotCount.text = pubSlotCount.ToString ();
 			} else {
@@ -441,7 +441,7 @@ public class Map_BALD : MapControl
 		}
 		
 		ConfirmScore (whoNow);
-		for (int i=0; i<3; ++i)
+		for (int i=0; i<CashCrazy.PLAYER_LENGTH; ++i)
 			Players [i].ConfirmData ();
 		
 		// Saves the next player, so resuming after this turn starts with that player.
@@ -522,7 +522,7 @@ public class Map_BALD : MapControl
 		MapSlot slot = Slots [Players [whoNow].CurrentSlotNumber];
 
 		if (slot.IsSameOwnerAndBuilding (whoNow, buildType)) {
-			defeatWho = 15;
+			defeatWho = CashCrazy.PLAYER.NOBODY;
 			curSlotScore = 0;
 			newSlotScore = 0;
 			return false;
@@ -556,14 +556,14 @@ public class Map_BALD : MapControl
 		
 		vault.WhoNow = saveWhoNow;
 		
-		for (int i=0; i<3; ++i) {
+		for (int i=0; i<CashCrazy.PLAYER_LENGTH; ++i) {
 			vault.Head [i] = Players[i].oldHead;
 			vault.Rank [i] = Players[i].Rank;
 			vault.Score [i] = Players[i].oldScore;
 			vault.SlotNumber [i] = Players[i].oldCurrentSlotNumber;
 		}
 
-		for (int i=0; i<27; ++i) {
+		for (int i=0; i<SLOT_LENGTH; ++i) {
 			vault.SlotOwner [i] = Slots[i].oldOwner;
 			vault.SlotBuild [i] = Slots[i].oldType;
 			vault.SlotScore [i] = Slots[i].oldScore;
@@ -578,7 +578,7 @@ public class Map_BALD : MapControl
 		TPScreenBase.PixelOffset (textPubSlotCount);
 
 		// The slot array must exist before InitGame fills it.
-		Slots = new MapSlot[27];
+		Slots = new MapSlot[SLOT_LENGTH];
 		InitGame ();
 		
 		if (CashCrazy.bContinue)

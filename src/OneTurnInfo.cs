@@ -23,9 +23,9 @@ public class OneTurnInfo
 	public OneTurnInfo()
 	{
 		//Passfee一共有3個是因為不知道到底有幾個玩家.
-		PassFee=new int[3];
-		StayFee=new int[3];
-		TotalAsset=new long[3];
+		PassFee=new int[CashCrazy.PLAYER_LENGTH];
+		StayFee=new int[CashCrazy.PLAYER_LENGTH];
+		TotalAsset=new long[CashCrazy.PLAYER_LENGTH];
 	}
 	
 	/// <summary>
@@ -35,7 +35,7 @@ public class OneTurnInfo
 	public void CalcSummary()
 	{
 		Summary=Income+Bonus-Cost-Invested;
-		for(int i=0;i<3;i++)
+		for(int i=0;i<CashCrazy.PLAYER_LENGTH;i++)
 			Summary=Summary-PassFee[i]-StayFee[i];
 	}
 	
@@ -47,7 +47,7 @@ public class OneTurnInfo
 	{
 		Summary=0;
 		Income=Cost=Invested=Bonus=0;
-		for(int i=0;i<3;i++)
+		for(int i=0;i<CashCrazy.PLAYER_LENGTH;i++)
 		{
 			PassFee[i]=StayFee[i]=0;
 			TotalAsset[i]=0;

@@ -117,7 +117,7 @@ public class PlayerControl : TPObject {
 
 	public void SetWho (int w)
 	{
-		Who = w % 3;
+		Who = w % CashCrazy.PLAYER_LENGTH;
 	}
 	
 	public void AnimIdle ()

@@ -11,24 +11,24 @@ public class ScoreVault
     public int Version;         // [Game]GameMode.cs
     public bool bGameStill;
     public int GameMode;     // Afro/Bald
-    public int[] Score = new int[3];  // [Prop][Game]LandCounter.cs
-    public int[] Head = new int[3];   // [Prop][Game]HeadCounter.cs
+    public int[] Score = new int[CashCrazy.PLAYER_LENGTH];  // [Prop][Game]LandCounter.cs
+    public int[] Head = new int[CashCrazy.PLAYER_LENGTH];   // [Prop][Game]HeadCounter.cs
 
     public int[] Rank = new int[] { 0, 1, 2 };   // [Prop][Game]RankGenerator.cs
 
     /// <summary>
     /// One entry per player; Score, Head and Rank are sized for three players.
     /// </summary>
-    public int[] SlotNumber = new int[3];
+    public int[] SlotNumber = new int[CashCrazy.PLAYER_LENGTH];
     /// <summary>
     /// The slot arrays hold 27 board slots and must stay the same length.
     /// </summary>
-    public int[] SlotOwner = new int[27];  // [Trick]Dog.cs
-    public int[] SlotBuild = new int[27];  // [Trick]BuildBase.cs
+    public int[] SlotOwner = new int[MapControl.SLOT_LENGTH];  // [Trick]Dog.cs
+    public int[] SlotBuild = new int[MapControl.SLOT_LENGTH];  // [Trick]BuildBase.cs
 
-    public int[] SlotScore = new int[27];  // [Prop][Game]LandCounter.cs ImportantScore
-    public int[] LastSlotScore = new int[27];
-    public int[] SlotLandRise = new int[27];
+    public int[] SlotScore = new int[MapControl.SLOT_LENGTH];  // [Prop][Game]LandCounter.cs ImportantScore
+    public int[] LastSlotScore = new int[MapControl.SLOT_LENGTH];
+    public int[] SlotLandRise = new int[MapControl.SLOT_LENGTH];
     public int FinalPreCount;
     public int FinalCount;
 

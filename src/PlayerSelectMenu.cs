@@ -183,8 +183,7 @@ public class PlayerSelectMenu : MonoBehaviour {
 			CashCrazy.PlayerIsHuman[2] = false;
 		}
 		
-		Color color = TPMath.Color255(69, 92, 159);
-		GUI.color = color;
+		GUI.color = TPMath.Color255(69, 92, 159);
 		GUI.Label(TPScreenBase.Rect(290, 9, 170, 70), "1. Select their types and change names.");
 		GUI.Label(TPScreenBase.Rect(360, 70, 160, 60), "2. Select mode.");
 	}

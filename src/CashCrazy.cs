@@ -329,33 +329,33 @@ public static class CashCrazy
 
 		// Arrays are stored as strings; LoadGameData parses them back with
 		// TPData.StringToIntArray.
-		str = TPData.IntAraryToString(ScoreVault.Score);
+		str = TPData.IntArrayToString(ScoreVault.Score);
 		PlayerPrefs.SetString("Score", str);
 		Debug.Log("## Score ## :" + str);
-		str = TPData.IntAraryToString(ScoreVault.Head);
+		str = TPData.IntArrayToString(ScoreVault.Head);
 		PlayerPrefs.SetString("Head", str);
 		Debug.Log("## Head ## :" + str);
-		str = TPData.IntAraryToString(ScoreVault.Rank);
+		str = TPData.IntArrayToString(ScoreVault.Rank);
 		PlayerPrefs.SetString("Rank", str);
 		Debug.Log("## Rank ## :" + str);
-		str = TPData.IntAraryToString(ScoreVault.SlotNumber);
+		str = TPData.IntArrayToString(ScoreVault.SlotNumber);
 		PlayerPrefs.SetString("SlotNumber", str);
 		Debug.Log("## SlotNumber ## :" + str);
-		str = TPData.IntAraryToString(ScoreVault.SlotOwner);
+		str = TPData.IntArrayToString(ScoreVault.SlotOwner);
 		PlayerPrefs.SetString("SlotOwner", str);
 		Debug.Log("## SlotOwner ## :" + str);
-		str = TPData.IntAraryToString(ScoreVault.SlotBuild);
+		str = TPData.IntArrayToString(ScoreVault.SlotBuild);
 		PlayerPrefs.SetString("SlotBuild", str);
 		Debug.Log("## SlotBuild ## :" + str);
-		str = TPData.IntAraryToString(ScoreVault.SlotScore);
+		str = TPData.IntArrayToString(ScoreVault.SlotScore);
 		PlayerPrefs.SetString("SlotScore", str);
 		Debug.Log("## SlotScore ## :" + str);
-		str = TPData.IntAraryToString(ScoreVault.LastSlotScore);
+		str = TPData.IntArrayToString(ScoreVault.LastSlotScore);
 		PlayerPrefs.SetString("LastSlotScore", str);
 		Debug.Log("## LastSlotScore ## :" + str);
 
 		if(ScoreVault.GameMode == 0){
-			str = TPData.IntAraryToString(ScoreVault.SlotLandRise);
+			str = TPData.IntArrayToString(ScoreVault.SlotLandRise);
 			PlayerPrefs.SetString("SlotLandRise", str);
 			Debug.Log("## SlotLandRise ## :" + str);
 		}

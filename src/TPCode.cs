@@ -281,7 +281,7 @@ public class TPCode {
     IEnumerator inSetAlpha32( byte Alpha, float time ) {
 
         // The byte is mapped to 0..1, for example 128 becomes about 0.502.
-        float fnewAlpha = (float)Alpha / 255f;
+        float fnewAlpha = Alpha / 255f;
         Accessor.OldVar.Color.a = Accessor.CurVar.Color.a;
 
         while( _bExec ) {
@@ -747,7 +747,7 @@ public class TPCode {
 
     public void SetAlpha32( byte a ) {
 
-        Accessor._UpdateVariableAlphaFrom ( (float)a/255f );
+        Accessor._UpdateVariableAlphaFrom ( a/255f );
 
         Accessor._UpdateColor();
     }

@@ -82,7 +82,7 @@ public static class TPData
 		return outv;
 	}
 
-	public static string Vec2AraryToString(Vector2[] ary)
+	public static string Vec2ArrayToString(Vector2[] ary)
 	{
 		string strs = System.String.Empty;
 		if (ary == null || ary.Length == 0)
@@ -119,7 +119,7 @@ public static class TPData
 		return outary;
 	}
 
-	public static string Vec3AraryToString(Vector3[] ary)
+	public static string Vec3ArrayToString(Vector3[] ary)
 	{
 		string strs = System.String.Empty;
 		if (ary == null || ary.Length == 0)
@@ -156,7 +156,7 @@ public static class TPData
 		return outary;
 	}
 
-	public static string IntAraryToString(int[] ary)
+	public static string IntArrayToString(int[] ary)
 	{
 		string strs = System.String.Empty;
 		if (ary == null || ary.Length == 0)
@@ -193,7 +193,7 @@ public static class TPData
 		return outary;
 	}
 
-	public static string BoolAraryToString(bool[] ary)
+	public static string BoolArrayToString(bool[] ary)
 	{
 		string strs = System.String.Empty;
 		if (ary == null || ary.Length == 0)
@@ -234,7 +234,7 @@ public static class TPData
 	/// Elements are joined unescaped, so an element holding "," splits into several on the way
 	/// back.
 	/// </summary>
-	public static string StringAraryToString(string[] ary)
+	public static string StringArrayToString(string[] ary)
 	{
 		string strs = System.String.Empty;
 		if (ary == null || ary.Length == 0)
@@ -249,7 +249,7 @@ public static class TPData
 	}
 
 	/// <summary>
-	/// Returns null for null or empty input, so an empty array written by StringAraryToString reads
+	/// Returns null for null or empty input, so an empty array written by StringArrayToString reads
 	/// back as null.
 	/// </summary>
 	public static string[] StringToStringArray(object ostr)

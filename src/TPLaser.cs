@@ -138,7 +138,7 @@ public class TPLaser : TPObjectSuper
 			CameraData = CameraData.Update( viewCamera, gameObject );
 		}
 		
-		Accessor._UpdatLaserRotationVertices( CameraData, ref Vertices, laserWidth, laserLength );
+		Accessor._UpdateLaserRotationVertices( CameraData, ref Vertices, laserWidth, laserLength );
 		// The vertices must be reassigned to the mesh, or the rebuilt geometry is not shown.
 		mesh.vertices = Vertices;
 	}

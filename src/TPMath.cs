@@ -39,15 +39,15 @@ public static class TPMath
 	public static Vector3 RandomPoint3 (Vector3 fromPoint, Vector3 toPoint)
 	{
 		return new Vector3 (
-            TPUnity.random.Next (randombase) * (toPoint.x - fromPoint.x) / (float)(randombase) + fromPoint.x,
-            TPUnity.random.Next (randombase) * (toPoint.y - fromPoint.y) / (float)(randombase) + fromPoint.y,
-            TPUnity.random.Next (randombase) * (toPoint.z - fromPoint.z) / (float)(randombase) + fromPoint.z
+            TPUnity.random.Next (randombase) * (toPoint.x - fromPoint.x) / randombase + fromPoint.x,
+            TPUnity.random.Next (randombase) * (toPoint.y - fromPoint.y) / randombase + fromPoint.y,
+            TPUnity.random.Next (randombase) * (toPoint.z - fromPoint.z) / randombase + fromPoint.z
         );
 	}
 
 	public static Vector2 RandomPoint2 (Vector2 fromPoint, Vector2 toPoint)
 	{
-		return new Vector2 (TPUnity.random.Next (randombase) * (toPoint.x - fromPoint.x) / (float)(randombase) + fromPoint.x, TPUnity.random.Next (randombase) * (toPoint.y - fromPoint.y) / (float)(randombase) + fromPoint.y);
+		return new Vector2 (TPUnity.random.Next (randombase) * (toPoint.x - fromPoint.x) / randombase + fromPoint.x, TPUnity.random.Next (randombase) * (toPoint.y - fromPoint.y) / randombase + fromPoint.y);
 	}
 
 	public static Vector3 RandomVector3 (Vector3 range)

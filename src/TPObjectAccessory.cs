@@ -124,8 +124,8 @@ public class TPObjectAccessory
 		
 		public void _GetColorFromMaterial ()
 		{
-			if ( ((TPObjectSuper)owner).renderer != null 
-			&& ((TPObjectSuper)owner).renderer.material != null ) CurVar.Color = ((TPObjectSuper)owner).renderer.material.color;
+			if ( owner.renderer != null 
+			&& owner.renderer.material != null ) CurVar.Color = owner.renderer.material.color;
 		}
 		
 		public void _SetMaterial ( Material newMaterial, bool bSetColor )
@@ -138,11 +138,11 @@ public class TPObjectAccessory
 			}
 			else
 			{
-				if ( ((TPObjectSuper)owner).renderer != null ) 
+				if ( owner.renderer != null ) 
 				{
-					((TPObjectSuper)owner).renderer.material = newMaterial; 
+					owner.renderer.material = newMaterial; 
 					if ( !bSetColor ) return;
-					if ( newMaterial != null ) CurVar.Color = ((TPObjectSuper)owner).renderer.material.color;
+					if ( newMaterial != null ) CurVar.Color = owner.renderer.material.color;
 				}
 			}
 		}
@@ -162,13 +162,13 @@ public class TPObjectAccessory
 					switch ( SpriteMode )
 					{
 					case TPSpriteMode.NOT_SPRITE:
-						if ( ((TPObjectSuper)owner).renderer != null && ((TPObjectSuper)owner).renderer.material != null ) ((TPObjectSuper)owner).renderer.material.color = CurVar.Color;
+						if ( owner.renderer != null && owner.renderer.material != null ) owner.renderer.material.color = CurVar.Color;
 						break;
-					case TPSpriteMode.SPRITE: 		((TPObjectSuper)owner).SetSpriteColor(CurVar.Color); break;
-					case TPSpriteMode.PLANE: 		((TPObjectSuper)owner).SetSpriteColor(CurVar.Color); break;
-					case TPSpriteMode.LASER: 		((TPObjectSuper)owner).SetSpriteColor(CurVar.Color); break;
+					case TPSpriteMode.SPRITE: 		owner.SetSpriteColor(CurVar.Color); break;
+					case TPSpriteMode.PLANE: 		owner.SetSpriteColor(CurVar.Color); break;
+					case TPSpriteMode.LASER: 		owner.SetSpriteColor(CurVar.Color); break;
 					case TPSpriteMode.GUI_TEXTURE: 
-						if ( ((TPObjectSuper)owner).guiTexture != null ) ((TPObjectSuper)owner).guiTexture.color = CurVar.Color;
+						if ( owner.guiTexture != null ) owner.guiTexture.color = CurVar.Color;
 						break;
 					}
 				}
@@ -183,13 +183,13 @@ public class TPObjectAccessory
 					switch ( SpriteMode )
 					{
 					case TPSpriteMode.NOT_SPRITE:
-						if ( ((TPObjectSuper)owner).renderer != null && ((TPObjectSuper)owner).renderer.material != null ) OldVar.Color = CurVar.Color = ((TPObjectSuper)owner).renderer.material.color;
+						if ( owner.renderer != null && owner.renderer.material != null ) OldVar.Color = CurVar.Color = owner.renderer.material.color;
 						break;
 					case TPSpriteMode.SPRITE: 		break;
 					case TPSpriteMode.PLANE: 		break;
 					case TPSpriteMode.LASER: 		break;
 					case TPSpriteMode.GUI_TEXTURE: 
-						if ( ((TPObjectSuper)owner).guiTexture != null ) OldVar.Color = CurVar.Color = ((TPObjectSuper)owner).guiTexture.color;
+						if ( owner.guiTexture != null ) OldVar.Color = CurVar.Color = owner.guiTexture.color;
 						break;
 					}
 				}
@@ -224,7 +224,7 @@ public class TPObjectAccessory
 			}
 		
 		// Quad Sprite
-		public void _UpdatSpriteRotation ( TPSpriteCamera camData )
+		public void _UpdateSpriteRotation ( TPSpriteCamera camData )
 			{
 				// Billboard rotation is camera-facing times the sprite's own rotation, so SelfQuat
 				// spins the sprite within the view plane.
@@ -235,7 +235,7 @@ public class TPObjectAccessory
 			}
 		
 		// Laser Sprite
-		public void _UpdatLaserRotationVertices( TPSpriteCamera camData, ref Vector3[] Vertices, float laserWidth, float laserLength )
+		public void _UpdateLaserRotationVertices( TPSpriteCamera camData, ref Vector3[] Vertices, float laserWidth, float laserLength )
 			{
 				Vector3 side, up, fwrd;
 				if ( bFaceToDir ) side = fwrd = CurVar.DirQuat * Vector3.forward;

@@ -275,13 +275,13 @@ public class TPObjectSuper : MonoBehaviour
 	/// <summary>
 	/// Metodo che genera un nuovo objetto, passa come argomento un nuovo oggetto derivato da TPObjectSuper, comme restituisci viene resituito un nuovo oggetto di tipo specificato.
 	/// </summary>
-	public TPObjectSuper New(GameObject Prefab, Type Componenet)
+	public TPObjectSuper New(GameObject Prefab, Type Component)
 	{
 		GameObject newObj = TPUnity.InstantiatePrefab(Prefab);
 		if( newObj == null ){
 			return null;
 		}
-		return (TPObjectSuper)newObj.GetComponent(Componenet);
+		return (TPObjectSuper)newObj.GetComponent(Component);
 	}
 	/// <summary>
 	/// Metodo che genera un nuovo objetto, restituisci un nuovo oggetto di tipo TPObject

@@ -100,6 +100,6 @@ public class TPSprite : TPObjectSuper
             // Update returns the data to keep; the result replaces the field.
             this.CameraData = this.CameraData.Update(this.viewCamera, gameObject);
         }
-        this.Accessor._UpdatSpriteRotation(CameraData);
+        this.Accessor._UpdateSpriteRotation(CameraData);
     }
 }

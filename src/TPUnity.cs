@@ -241,16 +241,14 @@ public static class TPUnity
         GameObject g = InstantiatePrefab(PrefabName);
         if (g == null)
             return null;
-        TPObjectSuper ts = (TPObjectSuper)g.GetComponent(Component);
-        return ts;
+        return (TPObjectSuper)g.GetComponent(Component);
     }
     public static TPObjectSuper New(string PrefabName)
     {
         GameObject g = InstantiatePrefab(PrefabName);
         if (g == null)
             return null;
-        TPObjectSuper ts = (TPObjectSuper)g.GetComponent(typeof(TPObjectSuper));
-        return ts;
+        return (TPObjectSuper)g.GetComponent(typeof(TPObjectSuper));
     }
     /// <summary>
     /// Same placement as New, but returns the GameObject so callers get it even without a
@@ -331,8 +329,7 @@ public static class TPUnity
         GameObject g = InstantiatePrefab(Prefab);
         if (g == null)
             return null;
-        TPObjectSuper ts = (TPObjectSuper)g.GetComponent(Component);
-        return ts;
+        return (TPObjectSuper)g.GetComponent(Component);
     }
     public static TPObjectSuper New(GameObject Prefab, Vector3 pos)
     {
@@ -477,8 +474,7 @@ public static class TPUnity
         GameObject g = InstantiatePrefab(Prefab);
         if (g == null)
             return null;
-        TPObjectSuper ts = (TPObjectSuper)g.GetComponent(Component);
-        return ts;
+        return (TPObjectSuper)g.GetComponent(Component);
     }
     public static GameObject InstantiatePrefab(GameObject Prefab, Vector3 newVec)
     {

@@ -167,15 +167,15 @@ namespace Game.Tests
 		public void DataStringsRoundTrip()
 		{
 			int[] ints = { 3, -7, 0, 27 };
-			Assert.Equal(ints, TPData.StringToIntArray(TPData.IntAraryToString(ints)));
+			Assert.Equal(ints, TPData.StringToIntArray(TPData.IntArrayToString(ints)));
 			bool[] bools = { true, false, true };
-			Assert.Equal(bools, TPData.StringToBoolArray(TPData.BoolAraryToString(bools)));
+			Assert.Equal(bools, TPData.StringToBoolArray(TPData.BoolArrayToString(bools)));
 			string[] strings = { "Mad Marcy", "Sandra Snob" };
-			Assert.Equal(strings, TPData.StringToStringArray(TPData.StringAraryToString(strings)));
+			Assert.Equal(strings, TPData.StringToStringArray(TPData.StringArrayToString(strings)));
 			Vector3 v = new Vector3(1.5f, -2f, 3.25f);
 			Assert.Equal(v, TPData.StringToVec3(TPData.Vec3ToString(v)));
 			Vector2[] v2 = { new Vector2(1f, 2f), new Vector2(-3.5f, 4f) };
-			Vector2[] back = TPData.StringToVec2Array(TPData.Vec2AraryToString(v2));
+			Vector2[] back = TPData.StringToVec2Array(TPData.Vec2ArrayToString(v2));
 			Assert.Equal(v2[1].x, back[1].x);
 			Assert.Equal(v2[1].y, back[1].y);
 		}
